@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CustomizeTipWindow : MonoBehaviour {
+    private void OnMouseUpAsButton() {
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class HWBack : MonoBehaviour {
+
+    public string levelName;
+    public bool quit;
+    private Game game;
+
+    void Start()
+    {
+        game = GameObject.Find("GameManager").GetComponent<Game>();
+    }
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            // When paused, the back key leaves to level selection, but the code below still runs
+            // as well.
+            if (game.IsPaused)
+            {
+                Resources.UnloadUnusedAssets();
+                System.GC.Collect();
+                Application.LoadLevel("levelSelection");
+            }
+            if (quit)
+            {
+                Application.Quit();
+            }
+            else
+            {
+                Resources.UnloadUnusedAssets();
+                System.GC.Collect();
+                Application.LoadLevel(levelName);
+            }
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+
+public class PauseEscapeButton : MonoBehaviour {
+	
+	// Use this for initialization
+	public Sprite Default;
+	public Sprite Pressed;
+	
+	private SpriteRenderer SR;
+	private Countdown countdown;
+	private Game game;
+	// Use this for initialization
+
+	void Awake () {
+
+		SR = GetComponent<SpriteRenderer>();
+		countdown =GameObject.Find("Countdown").GetComponent<Countdown>();
+		game =  GameObject.Find("GameManager").GetComponent<Game>();
+	}
+	
+
+	
+	void OnMouseExit(){
+		SR.sprite = Default;
+	}
+	
+	void OnMouseDown(){
+		SR.sprite = Pressed;
+	
+	}
+
+
+
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            // Back key and tapping the button do the same thing: end the countdown, unpause, then
+            // stop the game.
+            countdown.End();
+            game.UnPause();
+            game.StopGame(false);
+        }
+    }
+    void OnMouseUpAsButton()
+    {
+        countdown.End();
+        game.UnPause();
+        game.StopGame(false);
+    }
+
+}
