@@ -258,6 +258,7 @@ public class Game : MonoBehaviour
 
     private void OnApplicationPause(bool state)
     {
+        windowStateChanged(state);
     }
 
     void OnApplicationFocus()

@@ -150,8 +150,7 @@ public class newCustomize : MonoBehaviour {
                 UnlockButton.SetActive(PlayerSave.GetHelmetLock(selected));
 
 				// Index 5 (6 for lances) uses the separate buttonthreehundred instead of the
-				// normal unlock button. Only helmets check the lock here; horses and lances always
-				// show it.
+				// normal unlock button, shown while the item is locked.
 				if(selected == 5){
 					buttonthreehundred.SetActive(PlayerSave.GetHelmetLock(selected));
 					UnlockButton.SetActive(false);
@@ -162,7 +161,7 @@ public class newCustomize : MonoBehaviour {
                 selected = PlayerSave.GetCurrentHorse();
                 UnlockButton.SetActive(PlayerSave.GetHorseLock(selected));
 				if(selected == 5){
-					buttonthreehundred.SetActive(true);
+					buttonthreehundred.SetActive(PlayerSave.GetHorseLock(selected));
 					UnlockButton.SetActive(false);
 				}
                 break;
@@ -170,7 +169,7 @@ public class newCustomize : MonoBehaviour {
                 selected = PlayerSave.GetCurrentLance();
                 UnlockButton.SetActive(PlayerSave.GetLanceLock(selected));
 				if(selected == 6){
-					buttonthreehundred.SetActive(true);
+					buttonthreehundred.SetActive(PlayerSave.GetLanceLock(selected));
 					UnlockButton.SetActive(false);
 				}
                 break;

@@ -17,14 +17,14 @@ public class tutorialBird : MonoBehaviour {
     private Animator anim;
     private BoxCollider2D boxcollider;
     private List<GameObject> coins;
-    private Health playerhealth;
+    private tutorialHealth playerhealth;
     private tutorial game;
     private Vector2 coinForce;
 	
 	void Awake()
 	{
 		enemyCoins = GameObject.FindGameObjectWithTag("GameManager").GetComponent<EnemyCoins>();
-        playerhealth = GameObject.Find("Player").GetComponent<Health>();
+        playerhealth = GameObject.Find("Player").GetComponent<tutorialHealth>();
         boxcollider = GetComponent<BoxCollider2D>();
         anim = GetComponent<Animator>();
         game = GameObject.FindWithTag("GameManager").GetComponent<tutorial>();
@@ -62,6 +62,10 @@ public class tutorialBird : MonoBehaviour {
             {
 				PlayAnimation();
                 MoveCurve();
+            }
+            else
+            {
+                PauseAnimation();
             }
 			// Waiting zero seconds resumes on the next frame, so this runs once per frame.
 			yield return new WaitForSeconds(0f);

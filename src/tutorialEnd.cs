@@ -19,6 +19,7 @@ public class tutorialEnd : MonoBehaviour {
 			PlayerSave.LockLevel(1, false);
 			StaticVariables.currentLevelIndex = 1;
 			StaticVariables.level = 1;
+			PlayerSave.Save();
 			game.StopGame();
 		}
 	}

@@ -21,18 +21,18 @@ public class tutorialPig : MonoBehaviour
     private List<GameObject> coins;
     private Vector2 coinForce;
 
-    private Health playerhealth;
-	private Game game;
+    private tutorialHealth playerhealth;
+	private tutorial game;
 
     private void Awake()
     {
         enemyCoins = GameObject.FindGameObjectWithTag("GameManager").GetComponent<EnemyCoins>();
-        playerhealth = GameObject.Find("Player").GetComponent<Health>();
+        playerhealth = GameObject.Find("Player").GetComponent<tutorialHealth>();
         boxcollider = GetComponent<BoxCollider2D>();
         anim = this.GetComponent<Animator>();
         polcollider = GetComponent<PolygonCollider2D>();
         simpletranslate = GetComponent<tutorialTranslate>();
-		game = GameObject.FindWithTag("GameManager").GetComponent<Game> ();
+		game = GameObject.FindWithTag("GameManager").GetComponent<tutorial> ();
     }
 
     // Use this for initialization

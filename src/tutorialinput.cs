@@ -317,7 +317,7 @@ public class tutorialinput : MonoBehaviour {
 			{
                 // The landing check waits for the 0.5 second jump timer, so the rider is not
                 // counted as grounded just after taking off.
-                if (jumpAmount < 2 && timer < Time.time)
+                if (jumpAmount != 2 && timer < Time.time)
                 {
                     grounded = false;
                     if (rigidbody2D.velocity.y == 0)
