@@ -25,16 +25,37 @@ static class Host
         Engine.Scenes[name] = build;
         Application.LoadLevel(name);
     }
+}
 
-    public static T Add<T>(string name, string tag = "Untagged", GameObject parent = null) where T : Component
+static class Scene
+{
+    /// <summary>The game's first scene (the kept managers) and one frame, then the named scene.</summary>
+    public static void Open(string name, Action build)
     {
-        GameObject go = new GameObject(name) { tag = tag };
-        if (parent != null) go.transform.parent = parent.transform;
-        return go.AddComponent<T>();
+        Engine.Scenes["start"] = Level.Managers;
+        Application.LoadLevel("start");
+        Engine.Frame();
+        Host.Load(name, build);
     }
 
-    public static GameObject Save()
+    public static GameObject Make(string name, string tag = "Untagged", GameObject parent = null, float x = 0, float y = 0, params Type[] components)
     {
-        return Add<PlayerSave>("PlayerSave", "PlayerSave").gameObject;
+        return Level.Make(name, tag, parent, x, y, components);
     }
+
+    public static T Make<T>(string name, GameObject parent = null, float x = 0, float y = 0) where T : Component
+    {
+        return Make(name, "Untagged", parent, x, y, typeof(T)).GetComponent<T>();
+    }
+
+    /// <summary>A tap on a collider, as the engine sends it.</summary>
+    public static void Tap(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+    }
+
+    public static string Text(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
+    public static bool Trigger(string name, string trigger) { return GameObject.Find(name).GetComponent<Animator>().GetBool(trigger); }
 }

@@ -9,7 +9,7 @@ public class SaveTests
     public void ProgressIsSaved()
     {
         string dir = Host.Fresh();
-        Host.Load("menu", () => Host.Save());
+        Host.Load("menu", () => Scene.Make<PlayerSave>("PlayerSave").tag = "PlayerSave");
 
         string file = Path.Combine(dir, "data.xml");
         Assert.True(File.Exists(file));
@@ -42,7 +42,7 @@ public class SaveTests
 
         Engine.Reset();
         Application.persistentDataPath = dir;
-        Host.Load("menu", () => Host.Save());
+        Host.Load("menu", () => Scene.Make<PlayerSave>("PlayerSave").tag = "PlayerSave");
         Assert.Equal(70, PlayerSave.GetCoinAmount());
         Assert.False(PlayerSave.GetLevelLock(2));
         Assert.Equal(3, PlayerSave.GetCurrentHorse());
