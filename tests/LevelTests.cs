@@ -8,16 +8,16 @@ using Xunit;
 /// <summary>Level runs on the example's level scene.</summary>
 public class LevelTests
 {
-    static Game Game { get { return GameObject.Find("GameManager").GetComponent<Game>(); } }
-    static GameObject Player { get { return GameObject.Find("Player"); } }
-    static Collider2D PlayerHit { get { return Player.GetComponent<BoxCollider2D>(); } }
-    static Collider2D LanceHit { get { return GameObject.Find("Lance1").GetComponent<BoxCollider2D>(); } }
-    static float Distance { get { return int.Parse(Scene.Text("distance").TrimEnd('m')); } }
+    internal static Game Game { get { return GameObject.Find("GameManager").GetComponent<Game>(); } }
+    internal static GameObject Player { get { return GameObject.Find("Player"); } }
+    internal static Collider2D PlayerHit { get { return Player.GetComponent<BoxCollider2D>(); } }
+    internal static Collider2D LanceHit { get { return GameObject.Find("Lance1").GetComponent<BoxCollider2D>(); } }
+    internal static float Distance { get { return int.Parse(Scene.Text("distance").TrimEnd('m')); } }
     static bool Ignored { get { return Physics2D.GetIgnoreLayerCollision(LayerMask.NameToLayer("PlayerPhysics"), LayerMask.NameToLayer("Ground")); } }
-    static int Hearts { get { Hearts h = GameObject.Find("heart1").GetComponent<Hearts>(); return Array.IndexOf(h.hearts, h.heart1.sprite) + 1; } }
+    internal static int Hearts { get { Hearts h = GameObject.Find("heart1").GetComponent<Hearts>(); return Array.IndexOf(h.hearts, h.heart1.sprite) + 1; } }
 
     /// <summary>A fresh game, the level, and the intro waited out.</summary>
-    static void Run(bool replay = false, Action extra = null)
+    internal static void Run(bool replay = false, Action extra = null)
     {
         Host.Fresh();
         StaticVariables.princessShown = replay;
@@ -166,5 +166,57 @@ public class LevelTests
         Assert.Equal((int)GroundPrefabProperties.Diff.Hard, ground.currentDifficulty);
         for (int i = 1; i < chain.Count; i++)
             Assert.InRange(chain[i].transform.position.x - chain[i - 1].transform.position.x, 18.8f - 0.4f, 18.8f + 0.4f);
+    }
+}
+
+public class LevelSceneryTests
+{
+    [Fact]
+    public void BackgroundsRecycleAndCakesAreThrown()
+    {
+        Host.Fresh();
+        Level.Play();
+        Engine.Scenes["level"] = () =>
+        {
+            Level.Build();
+            GameObject first = Scene.Make("firstBackground", "Untagged", null, 0, 0, typeof(BackgroundMove), typeof(DestroyFirstBackground));
+            first.GetComponent<BackgroundMove>().speedFactor = 1;
+            Background backgrounds = Scene.Make<Background>("backgrounds");
+            backgrounds.lastBackground = first;
+            backgrounds.prefab = Engine.Prefab(Scene.Make("background", "Untagged", null, 0, 0, typeof(BackgroundMove)));
+            backgrounds.prefab.GetComponent<BackgroundMove>().speedFactor = 1;
+            Scene.Make("sky", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(ScrollScript)).GetComponent<ScrollScript>().speedFactor = 0.1f;
+            GameObject thrower = Scene.Make<FirstCake>("princessCake").gameObject;
+            Scene.Make("firstCake", "Cake", thrower, 0, 0, typeof(Rigidbody2D)).SetActive(false);
+            Score score = Scene.Make<Score>("score", null, -2, 3);
+            score.number = Engine.Prefab(Scene.Make("digit", "Untagged", null, 0, 0, typeof(SpriteRenderer)));
+            score.ScoreIcon = Engine.Prefab(Scene.Make("icon", "Untagged", null, 0, 0, typeof(SpriteRenderer)));
+            score.numberSprites = Enumerable.Range(0, 10).Select(i => new Sprite { name = "digit" + i }).ToList();
+        };
+        Application.LoadLevel("level");
+        Engine.Frame();
+        GameObject.Find("princessCake").SendMessage("enable");
+        GameObject cake = GameObject.Find("firstCake");
+        Assert.Equal(new Vector2(-9f, 4f), cake.rigidbody2D.velocity);
+        Assert.Equal(0.1f, cake.rigidbody2D.angularVelocity, 3);
+        GameObject.Find("score").GetComponent<Score>().AddScore(7);
+        Engine.Frame();
+        Assert.Equal("digit7", GameObject.Find("digit(Clone)").GetComponent<SpriteRenderer>().sprite.name);
+        GameObject.Find("score").GetComponent<Score>().AddScore(298);
+        Engine.Frame();
+        Assert.Equal("digit3", GameObject.Find("digit(Clone)").GetComponent<SpriteRenderer>().sprite.name);
+
+        Engine.Run(3.5f);
+        GameObject thrown = GameObject.Find("Cake(Clone)");
+        Assert.Equal(-4f, thrown.rigidbody2D.velocity.x);
+        Assert.InRange(thrown.rigidbody2D.velocity.y, 2f, 10f);
+        Engine.Run(6.5f);
+        Assert.True(GameObject.Find("sky").renderer.material.mainTextureOffset.x < 0);
+        Background backgrounds = GameObject.Find("backgrounds").GetComponent<Background>();
+        Assert.Equal(2, backgrounds.pool.Count(b => b.activeSelf));
+        Assert.InRange(backgrounds.pool[1].transform.position.x - backgrounds.pool[2].transform.position.x, 18.5f, 18.8f);
+        Engine.Run(3f);
+        Assert.Null(GameObject.Find("firstBackground"));
+        Assert.Empty(Engine.Errors);
     }
 }
