@@ -13,23 +13,23 @@ public class CustomizeTests
     {
         Host.Load("customize", () =>
         {
-            Scene.Make("Main Camera", "MainCamera", null, 0, 0, typeof(Camera));
-            Scene.Make("coins", "CoinScore", null, 0, 4, typeof(TextMesh), typeof(menuCoins));
+            Level.Make("Main Camera", "MainCamera", null, 0, 0, typeof(Camera));
+            Level.Make("coins", "CoinScore", null, 0, 4, typeof(TextMesh), typeof(menuCoins));
             Sprite[] sprites = Enumerable.Range(0, 8).Select(i => new Sprite { name = "item" + i }).ToArray();
             foreach (string preview in new[] { "Lance", "Horse", "DashingHair" })
-                Scene.Make(preview, "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(LanceCustomization)).GetComponent<LanceCustomization>().sprites = sprites;
+                Level.Make(preview, "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(LanceCustomization)).GetComponent<LanceCustomization>().sprites = sprites;
             LanceSelection look = Scene.Make<LanceSelection>("Preview");
             look.lanceSprites = look.horseSprites = look.helmetSprites = sprites;
             Animator popup = Scene.Make<Animator>("UnlockScreen");
             TextMesh cost = Scene.Make<TextMesh>("cost");
-            UnlockYesCustomize yes = Scene.Make("Yes", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(UnlockYesCustomize)).GetComponent<UnlockYesCustomize>();
+            UnlockYesCustomize yes = Level.Make("Yes", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(UnlockYesCustomize)).GetComponent<UnlockYesCustomize>();
             yes.anim = popup;
             yes.Cost = cost;
-            Scene.Make("No", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(UnlockNoCustomize)).GetComponent<UnlockNoCustomize>().anim = popup;
+            Level.Make("No", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(UnlockNoCustomize)).GetComponent<UnlockNoCustomize>().anim = popup;
             customize300 tips = Scene.Make<customize300>("Tips");
             GameObject Tip(string name)
             {
-                GameObject tip = Scene.Make(name, "Untagged", null, 0, 0, typeof(Animator), typeof(Customize300window), typeof(CustomizeTipWindow));
+                GameObject tip = Level.Make(name, "Untagged", null, 0, 0, typeof(Animator), typeof(Customize300window), typeof(CustomizeTipWindow));
                 tip.SetActive(false);
                 return tip;
             }
@@ -44,17 +44,17 @@ public class CustomizeTests
                 unlock.UnlockScreen = popup;
                 unlock.yesButton = yes;
                 unlock.cost = cost;
-                unlock.particle = Scene.Make(strip + "Sparkle");
+                unlock.particle = Level.Make(strip + "Sparkle");
                 unlock.Type = strip;
                 enabler.buttons.Add(unlock);
-                Button300 reward = Scene.Make("300" + strip, "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(Button300)).GetComponent<Button300>();
+                Button300 reward = Level.Make("300" + strip, "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(Button300)).GetComponent<Button300>();
                 reward.threehundred = tips;
                 reward.Type = strip == "ArmorIcon" ? "Helmet" : strip == "HorseIcon" ? "Horse" : "Lance";
                 newCustomize items = Scene.Make<newCustomize>(strip, null, 0, 3 - 3 * System.Array.IndexOf(Strips, strip));
                 for (int i = 0; i < 8; i++)
                 {
-                    Scene.Make(i.ToString(), "Untagged", items.gameObject, 2 * i, 0, typeof(itemCost)).GetComponent<itemCost>().Cost = 100 * i;
-                    Scene.Make("Lock", "Untagged", items.transform.GetChild(i).gameObject);
+                    Level.Make(i.ToString(), "Untagged", items.gameObject, 2 * i, 0, typeof(itemCost)).GetComponent<itemCost>().Cost = 100 * i;
+                    Level.Make("Lock", "Untagged", items.transform.GetChild(i).gameObject);
                 }
                 items.UnlockButton = unlock.gameObject;
                 items.LS = look;
@@ -214,8 +214,8 @@ public class CustomizeTests
     {
         return Enumerable.Range(0, 5).Select(i =>
         {
-            GameObject slot = Scene.Make("slot" + i, "Untagged", null, -6 + 3 * i, parent.transform.position.y, typeof(SpriteRenderer), typeof(T));
-            Scene.Make("Lock", "Untagged", slot);
+            GameObject slot = Level.Make("slot" + i, "Untagged", null, -6 + 3 * i, parent.transform.position.y, typeof(SpriteRenderer), typeof(T));
+            Level.Make("Lock", "Untagged", slot);
             return slot;
         }).ToList();
     }
@@ -239,15 +239,15 @@ public class CustomizeTests
         Scene.Open("UI", () => { });
         Host.Load("levelSelection", () =>
         {
-            Scene.Make("Highscores");
-            Scene.Make("Loading");
-            GameObject levels = Scene.Make("Levels", "Untagged", null, 0, 2);
+            Level.Make("Highscores");
+            Level.Make("Loading");
+            GameObject levels = Level.Make("Levels", "Untagged", null, 0, 2);
             SelectionInput input = levels.AddComponent<SelectionInput>();
             input.Screens = Slots<LevelSelection>(levels);
             input.Levels = Infos();
             input.popup = Scene.Make<Animator>("popup").gameObject;
             input.costTxt = Scene.Make<TextMesh>("cost");
-            GameObject items = Scene.Make("HorseIcon", "Untagged", null, 0, -2);
+            GameObject items = Level.Make("HorseIcon", "Untagged", null, 0, -2);
             CustomizeInput carousel = items.AddComponent<CustomizeInput>();
             carousel.Screens = Slots<ItemSelection>(items);
             carousel.Levels = Infos();

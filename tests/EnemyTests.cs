@@ -10,7 +10,7 @@ public class EnemyTests
 
     static GameObject Foe(string name, Type script, float x = 3)
     {
-        GameObject foe = Scene.Make(name, "Enemy", null, x, 0, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(SimpleTranslate));
+        GameObject foe = Level.Make(name, "Enemy", null, x, 0, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(SimpleTranslate));
         foe.AddComponent<BoxCollider2D>().isTrigger = true;
         foe.AddComponent(script);
         if (name.StartsWith("Enemy")) { foe.GetComponent<Enemy>().pig = name == "EnemyPig"; foe.GetComponent<Enemy>().bird = name == "EnemyBird"; }
@@ -27,7 +27,7 @@ public class EnemyTests
             Foe("Pig2", typeof(Pig), 5);
             Foe("Rock2", typeof(Rock), 5);
             Foe("walker", typeof(MoveEnemy)).GetComponent<MoveEnemy>().move = new Vector2(-2, 0);
-            Scene.Make("eatCake", "Cake", null, 2, 2, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Cake)).GetComponent<CircleCollider2D>().isTrigger = true;
+            Level.Make("eatCake", "Cake", null, 2, 2, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Cake)).GetComponent<CircleCollider2D>().isTrigger = true;
         });
     }
 

@@ -38,14 +38,9 @@ static class Scene
         Host.Load(name, build);
     }
 
-    public static GameObject Make(string name, string tag = "Untagged", GameObject parent = null, float x = 0, float y = 0, params Type[] components)
-    {
-        return Level.Make(name, tag, parent, x, y, components);
-    }
-
     public static T Make<T>(string name, GameObject parent = null, float x = 0, float y = 0) where T : Component
     {
-        return Make(name, "Untagged", parent, x, y, typeof(T)).GetComponent<T>();
+        return Level.Make(name, "Untagged", parent, x, y, typeof(T)).GetComponent<T>();
     }
 
     /// <summary>A tap on a collider, as the engine sends it.</summary>

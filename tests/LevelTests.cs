@@ -129,7 +129,7 @@ public class LevelTests
     /// <summary>A ground piece with its left (canConnect) and right (ends) edges, T, M and B for top, mid and bottom.</summary>
     static GameObject Piece(string name, string left, string right)
     {
-        GameObject piece = Scene.Make(name, "Untagged", null, 0, 0, typeof(SimpleTranslate), typeof(GroundPrefabProperties));
+        GameObject piece = Level.Make(name, "Untagged", null, 0, 0, typeof(SimpleTranslate), typeof(GroundPrefabProperties));
         GroundPrefabProperties p = piece.GetComponent<GroundPrefabProperties>();
         p.canConnectTop = left.Contains('T');
         p.canConnectMid = left.Contains('M');
@@ -137,7 +137,7 @@ public class LevelTests
         p.endsTop = right.Contains('T');
         p.endsMid = right.Contains('M');
         p.endsBot = right.Contains('B');
-        Scene.Make("floor", "Ground", piece, 0, -2, typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(18.8f, 2);
+        Level.Make("floor", "Ground", piece, 0, -2, typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(18.8f, 2);
         return piece;
     }
 
@@ -179,18 +179,18 @@ public class LevelSceneryTests
         Engine.Scenes["level"] = () =>
         {
             Level.Build();
-            GameObject first = Scene.Make("firstBackground", "Untagged", null, 0, 0, typeof(BackgroundMove), typeof(DestroyFirstBackground));
+            GameObject first = Level.Make("firstBackground", "Untagged", null, 0, 0, typeof(BackgroundMove), typeof(DestroyFirstBackground));
             first.GetComponent<BackgroundMove>().speedFactor = 1;
             Background backgrounds = Scene.Make<Background>("backgrounds");
             backgrounds.lastBackground = first;
-            backgrounds.prefab = Engine.Prefab(Scene.Make("background", "Untagged", null, 0, 0, typeof(BackgroundMove)));
+            backgrounds.prefab = Engine.Prefab(Level.Make("background", "Untagged", null, 0, 0, typeof(BackgroundMove)));
             backgrounds.prefab.GetComponent<BackgroundMove>().speedFactor = 1;
-            Scene.Make("sky", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(ScrollScript)).GetComponent<ScrollScript>().speedFactor = 0.1f;
+            Level.Make("sky", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(ScrollScript)).GetComponent<ScrollScript>().speedFactor = 0.1f;
             GameObject thrower = Scene.Make<FirstCake>("princessCake").gameObject;
-            Scene.Make("firstCake", "Cake", thrower, 0, 0, typeof(Rigidbody2D)).SetActive(false);
+            Level.Make("firstCake", "Cake", thrower, 0, 0, typeof(Rigidbody2D)).SetActive(false);
             Score score = Scene.Make<Score>("score", null, -2, 3);
-            score.number = Engine.Prefab(Scene.Make("digit", "Untagged", null, 0, 0, typeof(SpriteRenderer)));
-            score.ScoreIcon = Engine.Prefab(Scene.Make("icon", "Untagged", null, 0, 0, typeof(SpriteRenderer)));
+            score.number = Engine.Prefab(Level.Make("digit", "Untagged", null, 0, 0, typeof(SpriteRenderer)));
+            score.ScoreIcon = Engine.Prefab(Level.Make("icon", "Untagged", null, 0, 0, typeof(SpriteRenderer)));
             score.numberSprites = Enumerable.Range(0, 10).Select(i => new Sprite { name = "digit" + i }).ToList();
         };
         Application.LoadLevel("level");

@@ -9,7 +9,7 @@ public class MenuTests
     {
         Host.Load("UI", () =>
         {
-            Scene.Make("Main Camera", "MainCamera", null, 0, 0, typeof(Camera), typeof(MenuUi));
+            Level.Make("Main Camera", "MainCamera", null, 0, 0, typeof(Camera), typeof(MenuUi));
             Scene.Make<UiLance>("SettingsLance", null, 0, -3);
             foreach (string button in new[] { "BtnPlay", "BtnCustomise", "BtnCredits", "BtnSettings" })
                 Scene.Make<UiButton>(button).animator = Scene.Make<Animator>(button + "Look");
@@ -65,10 +65,10 @@ public class MenuTests
     {
         Host.Load("levelSelection", () =>
         {
-            Scene.Make("Main Camera", "MainCamera", null, 0, 0, typeof(Camera));
-            Scene.Make("Highscores", "Untagged", null, 0, -3, typeof(SpriteRenderer), typeof(CircleCollider2D));
+            Level.Make("Main Camera", "MainCamera", null, 0, 0, typeof(Camera));
+            Level.Make("Highscores", "Untagged", null, 0, -3, typeof(SpriteRenderer), typeof(CircleCollider2D));
             loading = Scene.Make<LoadingScreen>("Loading").gameObject;
-            Scene.Make("coins", "CoinScore", null, 0, 4, typeof(TextMesh), typeof(menuCoins));
+            Level.Make("coins", "CoinScore", null, 0, 4, typeof(TextMesh), typeof(menuCoins));
             newScroll strip = Scene.Make<newScroll>("new");
             strip.costTxt = Scene.Make<TextMesh>("cost");
             strip.popup = Scene.Make<Animator>("popup");
@@ -76,12 +76,12 @@ public class MenuTests
             strip.Sparkles = new System.Collections.Generic.List<GameObject>();
             for (int i = 0; i < 4; i++)
             {
-                GameObject level = Scene.Make(i.ToString(), "Untagged", strip.gameObject, 2 + 3 * i, 0, typeof(SpriteRenderer), typeof(NewLevelInfo));
+                GameObject level = Level.Make(i.ToString(), "Untagged", strip.gameObject, 2 + 3 * i, 0, typeof(SpriteRenderer), typeof(NewLevelInfo));
                 level.GetComponent<NewLevelInfo>().LevelName = "level";
                 level.GetComponent<NewLevelInfo>().Cost = 100 * i;
-                Scene.Make("Lock", "Untagged", level);
+                Level.Make("Lock", "Untagged", level);
                 strip.Levels.Add(level);
-                strip.Sparkles.Add(Scene.Make("Unlock Level Sparkle", "Untagged", level));
+                strip.Sparkles.Add(Level.Make("Unlock Level Sparkle", "Untagged", level));
             }
             foreach (var (name, dir) in new[] { ("Left", tapToSelect.direction.left), ("Right", tapToSelect.direction.right), ("Select", tapToSelect.direction.select) })
             {
@@ -89,14 +89,14 @@ public class MenuTests
                 tap.NS = strip;
                 tap.dir = dir;
             }
-            Scene.Make("Play", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(LevelSelectButton));
-            levelSelectionBackButton back = Scene.Make("Back", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(levelSelectionBackButton)).GetComponent<levelSelectionBackButton>();
+            Level.Make("Play", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(LevelSelectButton));
+            levelSelectionBackButton back = Level.Make("Back", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(levelSelectionBackButton)).GetComponent<levelSelectionBackButton>();
             back.SI = strip;
             back.POPUP = strip.popup;
-            unlockYesButton yes = Scene.Make("Yes", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(unlockYesButton)).GetComponent<unlockYesButton>();
+            unlockYesButton yes = Level.Make("Yes", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(unlockYesButton)).GetComponent<unlockYesButton>();
             yes.sinput = strip;
             yes.anim = strip.popup;
-            unlockNoButton no = Scene.Make("No", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(unlockNoButton)).GetComponent<unlockNoButton>();
+            unlockNoButton no = Level.Make("No", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(unlockNoButton)).GetComponent<unlockNoButton>();
             no.SI = strip;
             no.anim = strip.popup;
         });

@@ -11,8 +11,8 @@ public class OtherTests
         Host.Fresh();
         Scene.Open("end", () =>
         {
-            Scene.Make("distance", "TravelScore", null, 0, 0, typeof(TextMesh), typeof(menuCoins));
-            Scene.Make("facebook", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(ShareFB));
+            Level.Make("distance", "TravelScore", null, 0, 0, typeof(TextMesh), typeof(menuCoins));
+            Level.Make("facebook", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(ShareFB));
             Scene.Make<ShareTwitter>("twitter");
             Scene.Make<ShareTest>("test");
         });
@@ -36,8 +36,8 @@ public class OtherTests
         Scene.Open("story", () =>
         {
             Story story = Scene.Make<Story>("story");
-            story.loadingScreen = Scene.Make("Loading");
-            story.Ruudut = Enumerable.Range(0, 3).Select(i => Scene.Make("panel" + i)).ToList();
+            story.loadingScreen = Level.Make("Loading");
+            story.Ruudut = Enumerable.Range(0, 3).Select(i => Level.Make("panel" + i)).ToList();
             story.Ruudut.ForEach(p => p.SetActive(false));
             Scene.Make<ruutu1dashing>("princessPanel").story = story;
         });
@@ -72,11 +72,11 @@ public class OtherTests
         Host.Fresh();
         Scene.Open("parts", () =>
         {
-            Scene.Make("memory", "Untagged", null, 0, 0, typeof(TextMesh), typeof(DebugText));
-            Scene.Make<OrkkiPuhuu>("orc").puhekupla = Scene.Make("bubble");
+            Level.Make("memory", "Untagged", null, 0, 0, typeof(TextMesh), typeof(DebugText));
+            Scene.Make<OrkkiPuhuu>("orc").puhekupla = Level.Make("bubble");
             Scene.Make<Tap>("tap").TapEffect = Scene.Make<Animator>("tapEffect");
-            Scene.Make("heart1");
-            Scene.Make("heart2");
+            Level.Make("heart1");
+            Level.Make("heart2");
             Scene.Make<UI>("ui");
         });
         Engine.Frame();

@@ -110,11 +110,11 @@ public class RunEndTests
     {
         LevelTests.Run(false, () =>
         {
-            Scene.Make("Replay", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(PlayButton)).GetComponent<PlayButton>().LoadedLevel = true;
-            Scene.Make("Next", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(PlayButton)).GetComponent<PlayButton>().LevelName = "levelSelection";
-            tutorialPlay play = Scene.Make("Continue", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(tutorialPlay)).GetComponent<tutorialPlay>();
+            Level.Make("Replay", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(PlayButton)).GetComponent<PlayButton>().LoadedLevel = true;
+            Level.Make("Next", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(PlayButton)).GetComponent<PlayButton>().LevelName = "levelSelection";
+            tutorialPlay play = Level.Make("Continue", "Untagged", null, 0, 0, typeof(SpriteRenderer), typeof(tutorialPlay)).GetComponent<tutorialPlay>();
             play.LevelName = "story";
-            play.loadingScreen = Scene.Make("Loading");
+            play.loadingScreen = Level.Make("Loading");
             play.loadingScreen.SetActive(false);
         });
         Level.Contact(LevelTests.PlayerHit, Orc("Orc"));

@@ -14,18 +14,18 @@ public class TutorialTests
 
     static GameObject Checkpoint(string name, tutorialinput.TutorialMode mode)
     {
-        TutorialEvent e = Scene.Make(name, "Untagged", null, 5, 0, typeof(BoxCollider2D), typeof(TutorialEvent)).GetComponent<TutorialEvent>();
+        TutorialEvent e = Level.Make(name, "Untagged", null, 5, 0, typeof(BoxCollider2D), typeof(TutorialEvent)).GetComponent<TutorialEvent>();
         e.tutorialMode = mode;
-        e.icon = Scene.Make(name + "Icon");
-        e.icon2 = Scene.Make(name + "Icon2");
+        e.icon = Level.Make(name + "Icon");
+        e.icon2 = Level.Make(name + "Icon2");
         e.icon.SetActive(false);
         e.icon2.SetActive(false);
         return e.gameObject;
     }
 
-    static GameObject Foe(string name, Type script, params Type[] more)
+    static GameObject Foe(string name, Type script)
     {
-        GameObject foe = Scene.Make(name, "Enemy", null, 3, 0, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(tutorialTranslate));
+        GameObject foe = Level.Make(name, "Enemy", null, 3, 0, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(tutorialTranslate));
         foe.AddComponent<BoxCollider2D>().isTrigger = true;
         foe.AddComponent(script);
         return foe;
@@ -37,33 +37,33 @@ public class TutorialTests
         Host.Fresh();
         Scene.Open("newTutorial", () =>
         {
-            Scene.Make("Main Camera", "MainCamera", null, 0, 0, typeof(Camera), typeof(Animator)).transform.position = new Vector3(0, 0, -10);
-            Scene.Make("distance", "TravelScore", null, -6, 4, typeof(TextMesh), typeof(menuCoins));
-            Scene.Make("coins", "CoinScore", null, 6, 4, typeof(TextMesh), typeof(menuCoins));
-            Hearts hearts = Scene.Make("heart1", "Untagged", null, -7, 4, typeof(SpriteRenderer), typeof(Hearts)).GetComponent<Hearts>();
+            Level.Make("Main Camera", "MainCamera", null, 0, 0, typeof(Camera), typeof(Animator)).transform.position = new Vector3(0, 0, -10);
+            Level.Make("distance", "TravelScore", null, -6, 4, typeof(TextMesh), typeof(menuCoins));
+            Level.Make("coins", "CoinScore", null, 6, 4, typeof(TextMesh), typeof(menuCoins));
+            Hearts hearts = Level.Make("heart1", "Untagged", null, -7, 4, typeof(SpriteRenderer), typeof(Hearts)).GetComponent<Hearts>();
             hearts.heart1 = hearts.GetComponent<SpriteRenderer>();
             hearts.hearts = new[] { new Sprite { name = "one" }, new Sprite { name = "two" } };
-            tutorial game = Scene.Make("GameManager", "GameManager", null, 0, 0, typeof(tutorial)).GetComponent<tutorial>();
-            game.endscreen = Scene.Make("EndScreen");
-            Scene.Make("floor", "Ground", null, 0, -2, typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(100, 2);
+            tutorial game = Level.Make("GameManager", "GameManager", null, 0, 0, typeof(tutorial)).GetComponent<tutorial>();
+            game.endscreen = Level.Make("EndScreen");
+            Level.Make("floor", "Ground", null, 0, -2, typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(100, 2);
 
-            GameObject root = Scene.Make("PlayerObject", "Untagged", null, -4, -0.5f, typeof(Animator));
-            GameObject player = Scene.Make("Player", "Player", root, 0, 0, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(tutorialinput), typeof(tutorialHealth));
+            GameObject root = Level.Make("PlayerObject", "Untagged", null, -4, -0.5f, typeof(Animator));
+            GameObject player = Level.Make("Player", "Player", root, 0, 0, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(tutorialinput), typeof(tutorialHealth));
             player.AddComponent<BoxCollider2D>().isTrigger = true;
             tutorialinput input = player.GetComponent<tutorialinput>();
-            input.dudeAnimator = Scene.Make("dude", "Untagged", player, 0, 0.3f, typeof(SpriteRenderer), typeof(Animator)).GetComponent<Animator>();
-            input.horseAnimator = Scene.Make("horse", "Untagged", player, 0, -0.2f, typeof(SpriteRenderer), typeof(Animator)).GetComponent<Animator>();
-            input.ray = Scene.Make("ray", "Untagged", player, 0, -0.55f).transform;
-            input.smoke = Scene.Make("smoke", "Untagged", player, -0.5f, -0.5f);
+            input.dudeAnimator = Level.Make("dude", "Untagged", player, 0, 0.3f, typeof(SpriteRenderer), typeof(Animator)).GetComponent<Animator>();
+            input.horseAnimator = Level.Make("horse", "Untagged", player, 0, -0.2f, typeof(SpriteRenderer), typeof(Animator)).GetComponent<Animator>();
+            input.ray = Level.Make("ray", "Untagged", player, 0, -0.55f).transform;
+            input.smoke = Level.Make("smoke", "Untagged", player, -0.5f, -0.5f);
             input.jumpSpeed = 500;
-            GameObject lance = Scene.Make("Lance1", "Lance", player, 0.8f, 0.2f, typeof(SpriteRenderer), typeof(Animator), typeof(tutorialLance));
+            GameObject lance = Level.Make("Lance1", "Lance", player, 0.8f, 0.2f, typeof(SpriteRenderer), typeof(Animator), typeof(tutorialLance));
             lance.AddComponent<BoxCollider2D>().isTrigger = true;
             input.lance = lance.GetComponent<tutorialLance>();
             input.lance.PS = lance.AddComponent<ParticleSystem>();
             tutorialHealth health = player.GetComponent<tutorialHealth>();
             health.hearts = hearts;
             health.Lance = lance.GetComponent<SpriteRenderer>();
-            health.Hand = Scene.Make("hand", "Untagged", player, 0, 0, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+            health.Hand = Level.Make("hand", "Untagged", player, 0, 0, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
             health.Horse = GameObject.Find("horse").GetComponent<SpriteRenderer>();
             health.Dude = GameObject.Find("dude").GetComponent<SpriteRenderer>();
 
@@ -71,9 +71,9 @@ public class TutorialTests
             Checkpoint("DropStep", tutorialinput.TutorialMode.Drop);
             TutorialEvent aim = Checkpoint("LanceStep", tutorialinput.TutorialMode.Lance).GetComponent<TutorialEvent>();
             aim.AimLance = true;
-            aim.LanceTargetHitBox = Scene.Make("target", "Untagged", null, 4, 0, typeof(BoxCollider2D), typeof(tutorialLanceAimed));
+            aim.LanceTargetHitBox = Level.Make("target", "Untagged", null, 4, 0, typeof(BoxCollider2D), typeof(tutorialLanceAimed));
             aim.LanceTargetHitBox.SetActive(false);
-            aim.icon3 = Scene.Make("LanceStepIcon3");
+            aim.icon3 = Level.Make("LanceStepIcon3");
             aim.icon3.SetActive(false);
             Checkpoint("DoubleStep", tutorialinput.TutorialMode.Double);
 
@@ -83,16 +83,16 @@ public class TutorialTests
             Foe("bird2", typeof(tutorialBird));
             Foe("Box", typeof(tutorialBox));
             Foe("Box2", typeof(tutorialBox));
-            Scene.Make("tutorialCake", "Cake", null, 2, 0, typeof(CircleCollider2D), typeof(tutorialCake)).GetComponent<CircleCollider2D>().isTrigger = true;
-            Scene.Make("End", "Untagged", null, 30, 0, typeof(BoxCollider2D), typeof(tutorialEnd));
-            princessMove princess = Scene.Make("princess", "Princess", null, 6, 0, typeof(SpriteRenderer), typeof(Animator), typeof(princessMove)).GetComponent<princessMove>();
-            princess.TIP = Scene.Make("tip");
+            Level.Make("tutorialCake", "Cake", null, 2, 0, typeof(CircleCollider2D), typeof(tutorialCake)).GetComponent<CircleCollider2D>().isTrigger = true;
+            Level.Make("End", "Untagged", null, 30, 0, typeof(BoxCollider2D), typeof(tutorialEnd));
+            princessMove princess = Level.Make("princess", "Princess", null, 6, 0, typeof(SpriteRenderer), typeof(Animator), typeof(princessMove)).GetComponent<princessMove>();
+            princess.TIP = Level.Make("tip");
             princess.TIP.SetActive(false);
-            GameObject first = Scene.Make("bg", "Untagged", null, 0, 0, typeof(tutorialBGmove));
+            GameObject first = Level.Make("bg", "Untagged", null, 0, 0, typeof(tutorialBGmove));
             first.GetComponent<tutorialBGmove>().speedFactor = 1;
             tutorialBG backgrounds = Scene.Make<tutorialBG>("backgrounds");
             backgrounds.lastBackground = first;
-            backgrounds.prefab = Engine.Prefab(Scene.Make("bgTile", "Untagged", null, 0, 0, typeof(tutorialBGmove)));
+            backgrounds.prefab = Engine.Prefab(Level.Make("bgTile", "Untagged", null, 0, 0, typeof(tutorialBGmove)));
         });
         Engine.Run(0.5f);
     }

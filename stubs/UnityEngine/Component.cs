@@ -36,7 +36,6 @@ namespace UnityEngine
         public Renderer renderer { get { return owner.renderer; } }
 
         public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T[] GetComponentsInChildren<T>() where T : class { return owner.GetComponentsInChildren<T>(); }
         public Component[] GetComponentsInChildren(Type type) { return owner.GetComponentsInChildren(type); }
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessage(methodName, value, options); }
@@ -153,6 +152,5 @@ namespace UnityEngine
         public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.World ? translation : rotation * translation; }
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp) { rotation = Quaternion.LookRotation(worldPosition - position, worldUp); }
-        public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
     }
 }

@@ -24,19 +24,17 @@ namespace UnityEngine
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name; }
 
+        /// <summary>Copies a game object's whole hierarchy (src/ copies game objects only).</summary>
         public static Object Instantiate(Object original)
         {
-            if (original is Component c)
-                return Engine.Copy(c.gameObject).GetComponents()[c.gameObject.GetComponents().IndexOf(c)];
             return Engine.Copy((GameObject)original);
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            Object copy = Instantiate(original);
-            Transform t = copy is Component c ? c.transform : ((GameObject)copy).transform;
-            t.position = position;
-            t.rotation = rotation;
+            GameObject copy = Engine.Copy((GameObject)original);
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             return copy;
         }
 
@@ -64,7 +62,6 @@ namespace UnityEngine
         public Transform transform { get; }
 
         public GameObject(string name) : this(name, true) { }
-        public GameObject() : this("New Game Object", true) { }
 
         internal GameObject(string name, bool register)
         {
