@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -80,7 +79,7 @@ public class CustomizeTests
     [Fact]
     public void Customisation()
     {
-        string dir = Host.Fresh();
+        Host.Fresh();
         Scene.Open("UI", () => { });
         PlayerSave.UnLockHorse(true, 1);
         PlayerSave.UnLockHorse(true, 2);
@@ -106,7 +105,7 @@ public class CustomizeTests
         Drag("HorseIcon", 140);
         Assert.Equal(1, Strip("HorseIcon").selected);
         Assert.Equal(1, PlayerSave.GetCurrentHorse());
-        Assert.Equal(1, PlayerSave.PlayerPrefsSerializer.Load(Path.Combine(dir, "data.xml")).currentHorse);
+        Assert.Equal(1, Scene.Saved().currentHorse);
         Assert.Equal(Color.white.ToString(), Preview("Horse").renderer.material.color.ToString());
         Assert.False(Shown("HorseIconUnlock"));
 
@@ -135,7 +134,7 @@ public class CustomizeTests
     [Fact]
     public void BuyingGearAndRewardTips()
     {
-        string dir = Host.Fresh();
+        Host.Fresh();
         Scene.Open("UI", () => { });
         PlayerSave.AddCoins(250);
         Customize();
@@ -162,7 +161,7 @@ public class CustomizeTests
         Assert.Equal(50, PlayerSave.GetCoinAmount());
         Assert.Equal("50", Scene.Text("coins"));
         Assert.False(Locked("ArmorIcon", 3));
-        Assert.Equal(50, PlayerSave.PlayerPrefsSerializer.Load(Path.Combine(dir, "data.xml")).coins);
+        Assert.Equal(50, Scene.Saved().coins);
         Engine.Frame();
         Assert.False(Shown("ArmorIconUnlock"));
         Assert.Equal(3, PlayerSave.GetCurrentHelmet());

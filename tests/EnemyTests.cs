@@ -31,7 +31,6 @@ public class EnemyTests
         });
     }
 
-    static Collider2D Hit(string name) { return GameObject.Find(name).GetComponent<BoxCollider2D>(); }
     static bool Playing(string sound) { return GameObject.Find(sound).GetComponent<AudioSource>().isPlaying; }
 
     [Fact]
@@ -68,16 +67,16 @@ public class EnemyTests
         Assert.True(Playing("BoxHit"));
 
         Assert.Equal(2, LevelTests.Hearts);
-        Level.Contact(LevelTests.PlayerHit, Hit("Pig2"));
-        Level.Contact(LevelTests.PlayerHit, Hit("Pig2"));
+        Level.Contact(LevelTests.PlayerHit, Scene.Hit("Pig2"));
+        Level.Contact(LevelTests.PlayerHit, Scene.Hit("Pig2"));
         Assert.Equal(1, LevelTests.Hearts);
         Assert.True(Playing("CharacterHit"));
         Level.Contact(LevelTests.PlayerHit, GameObject.Find("eatCake").GetComponent<CircleCollider2D>());
         Assert.Equal(2, LevelTests.Hearts);
         Assert.NotNull(GameObject.Find("GainHealth(Clone)"));
         Assert.Null(GameObject.Find("eatCake"));
-        Level.Contact(LevelTests.PlayerHit, Hit("Rock2"));
-        Level.Contact(LevelTests.PlayerHit, Hit("Rock2"));
+        Level.Contact(LevelTests.PlayerHit, Scene.Hit("Rock2"));
+        Level.Contact(LevelTests.PlayerHit, Scene.Hit("Rock2"));
         Assert.Equal(1, LevelTests.Hearts);
 
         string coins = Scene.Text("coins");
@@ -95,7 +94,7 @@ public class EnemyTests
         GameObject ground = GameObject.Find("Ground");
         Level.Contact(destroyer, ground.transform.FindChild("floor").GetComponent<BoxCollider2D>());
         Assert.False(ground.activeSelf);
-        Level.Contact(destroyer, Hit("Pig2"));
+        Level.Contact(destroyer, Scene.Hit("Pig2"));
         Assert.NotNull(GameObject.Find("Pig2"));
         Level.Contact(destroyer, LevelTests.PlayerHit);
         Assert.True(Scene.Trigger("EndScreen", "POPUP"));

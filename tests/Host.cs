@@ -51,6 +51,10 @@ static class Scene
         go.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
     }
 
+    /// <summary>The save file as it is on disk now.</summary>
+    public static PlayerSaveData Saved() { return PlayerSave.PlayerPrefsSerializer.Load(Path.Combine(Application.persistentDataPath, "data.xml")); }
+
+    public static Collider2D Hit(string name) { return GameObject.Find(name).GetComponent<BoxCollider2D>(); }
     public static string Text(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
     public static bool Trigger(string name, string trigger) { return GameObject.Find(name).GetComponent<Animator>().GetBool(trigger); }
 }

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -164,7 +163,7 @@ public class MenuTests
     [Fact]
     public void BuyingALevel()
     {
-        string dir = Host.Fresh();
+        Host.Fresh();
         Scene.Open("UI", () => { });
         PlayerSave.AddCoins(250);
         StaticVariables.level = 3;
@@ -201,7 +200,7 @@ public class MenuTests
         Assert.False(GameObject.Find("2").transform.GetChild(0).gameObject.activeSelf);
         Assert.Equal("50", Scene.Text("coins"));
         Assert.Equal(new[] { true, false, false, false }, Strip().Sparkles.ConvertAll(s => s.activeSelf));
-        PlayerSaveData saved = PlayerSave.PlayerPrefsSerializer.Load(Path.Combine(dir, "data.xml"));
+        PlayerSaveData saved = Scene.Saved();
         Assert.Equal(50, saved.coins);
         Assert.False(saved.levelList[2]._locked);
         Assert.Empty(Engine.Errors);

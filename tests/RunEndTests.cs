@@ -1,12 +1,9 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class RunEndTests
 {
-    static PlayerSaveData Saved() { return PlayerSave.PlayerPrefsSerializer.Load(Path.Combine(Application.persistentDataPath, "data.xml")); }
-    static Collider2D Orc(string name) { return GameObject.Find(name).GetComponent<BoxCollider2D>(); }
 
     [Fact]
     public void HealthAndGameOver()
@@ -19,7 +16,7 @@ public class RunEndTests
         Assert.Equal(2, LevelTests.Hearts);
         Assert.Null(GameObject.Find("princess"));
         SpriteRenderer dude = GameObject.Find("dude").GetComponent<SpriteRenderer>();
-        Level.Contact(LevelTests.PlayerHit, Orc("Orc"));
+        Level.Contact(LevelTests.PlayerHit, Scene.Hit("Orc"));
         Assert.Equal(1, LevelTests.Hearts);
         Assert.False(dude.enabled);
         Engine.Run(0.15f);
@@ -32,13 +29,13 @@ public class RunEndTests
         Level.Contact(LevelTests.LanceHit, GameObject.Find("Orc").GetComponent<PolygonCollider2D>());
         Level.Contact(LevelTests.PlayerHit, GameObject.Find("Coin(Clone)").GetComponent<CircleCollider2D>());
         string distance = Scene.Text("distance").TrimEnd('m');
-        Level.Contact(LevelTests.PlayerHit, Orc("Orc1"));
+        Level.Contact(LevelTests.PlayerHit, Scene.Hit("Orc1"));
         Assert.Equal(distance, Scene.Text("endscore"));
         Assert.True(Scene.Trigger("EndScreen", "POPUP"));
         Assert.Null(GameObject.Find("PlayerObject"));
         Assert.Equal(0f, LevelTests.Game.speed);
-        Assert.Equal(int.Parse(distance), Saved().levelList[0].highScores[0]);
-        Assert.Equal(10, Saved().coins);
+        Assert.Equal(int.Parse(distance), Scene.Saved().levelList[0].highScores[0]);
+        Assert.Equal(10, Scene.Saved().coins);
         Engine.Run(5f);
         Assert.Equal(0f, LevelTests.Game.speed);
         Assert.Equal(distance, Scene.Text("distance").TrimEnd('m'));
@@ -86,7 +83,7 @@ public class RunEndTests
         Engine.PressKey(KeyCode.Escape);
         Engine.Frame();
         Assert.Equal("levelSelection", Application.loadedLevelName);
-        Assert.Equal(score, Saved().levelList[0].highScores[0]);
+        Assert.Equal(score, Scene.Saved().levelList[0].highScores[0]);
 
         LevelTests.Run(false, () => Scene.Make<HWBack>("back").quit = true);
         LevelTests.Game.Pause();
@@ -101,7 +98,7 @@ public class RunEndTests
         score = (int)LevelTests.Distance;
         Scene.Tap("EscapeButton");
         Assert.Equal("levelSelection", Application.loadedLevelName);
-        Assert.Equal(score, Saved().levelList[0].highScores[0]);
+        Assert.Equal(score, Scene.Saved().levelList[0].highScores[0]);
         Assert.Empty(Engine.Errors);
     }
 
@@ -117,7 +114,7 @@ public class RunEndTests
             play.loadingScreen = Level.Make("Loading");
             play.loadingScreen.SetActive(false);
         });
-        Level.Contact(LevelTests.PlayerHit, Orc("Orc"));
+        Level.Contact(LevelTests.PlayerHit, Scene.Hit("Orc"));
         Scene.Tap("Replay");
         Engine.Frame();
         Assert.Equal("level", Application.loadedLevelName);

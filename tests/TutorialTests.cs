@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -10,7 +9,6 @@ public class TutorialTests
     static tutorialinput Input { get { return Player.GetComponent<tutorialinput>(); } }
     static Collider2D PlayerHit { get { return Player.GetComponent<BoxCollider2D>(); } }
     static Collider2D LanceHit { get { return GameObject.Find("Lance1").GetComponent<BoxCollider2D>(); } }
-    static Collider2D Hit(string name) { return GameObject.Find(name).GetComponent<BoxCollider2D>(); }
 
     static GameObject Checkpoint(string name, tutorialinput.TutorialMode mode)
     {
@@ -113,7 +111,7 @@ public class TutorialTests
         Assert.False(GameObject.Find("EndScreen") != null);
         Assert.True(Input.grounded);
 
-        Level.Contact(PlayerHit, Hit("JumpStep"));
+        Level.Contact(PlayerHit, Scene.Hit("JumpStep"));
         Assert.Equal(tutorialinput.TutorialMode.Jump, Input.tutorialMode);
         Assert.True(Game.IsPaused);
         Assert.NotNull(GameObject.Find("JumpStepIcon"));
@@ -133,7 +131,7 @@ public class TutorialTests
         Engine.Run(0.6f);
         Assert.True(Input.grounded);
 
-        Level.Contact(PlayerHit, Hit("DropStep"));
+        Level.Contact(PlayerHit, Scene.Hit("DropStep"));
         Engine.Run(0.3f);
         Swipe(-20);
         Assert.False(Game.IsPaused);
@@ -141,7 +139,7 @@ public class TutorialTests
         Engine.Run(0.3f);
         Assert.False(Physics2D.GetIgnoreLayerCollision(LayerMask.NameToLayer("PlayerPhysics"), LayerMask.NameToLayer("Ground")));
 
-        Level.Contact(PlayerHit, Hit("LanceStep"));
+        Level.Contact(PlayerHit, Scene.Hit("LanceStep"));
         Assert.NotNull(GameObject.Find("LanceStepIcon3"));
         Engine.Run(0.3f);
         Level.Touch(TouchPhase.Ended);
@@ -155,7 +153,7 @@ public class TutorialTests
         Assert.Null(GameObject.Find("LanceStepIcon3"));
 
         Engine.Run(1f);
-        Level.Contact(PlayerHit, Hit("DoubleStep"));
+        Level.Contact(PlayerHit, Scene.Hit("DoubleStep"));
         Engine.Run(0.3f);
         Swipe(20);
         Assert.False(Game.IsPaused);
@@ -174,7 +172,7 @@ public class TutorialTests
         Assert.NotNull(GameObject.Find("EndScreen"));
         Assert.Equal(0f, Game.speed);
         Assert.Equal(1, StaticVariables.currentLevelIndex);
-        PlayerSaveData saved = PlayerSave.PlayerPrefsSerializer.Load(Path.Combine(Application.persistentDataPath, "data.xml"));
+        PlayerSaveData saved = Scene.Saved();
         Assert.True(saved.tutorialPlayed);
         Assert.False(saved.levelList[1]._locked);
         Assert.Empty(Engine.Errors);
@@ -191,13 +189,13 @@ public class TutorialTests
 
         foreach (string name in new[] { "pig", "bird" })
         {
-            Level.Contact(LanceHit, Hit(name));
+            Level.Contact(LanceHit, Scene.Hit(name));
             Assert.True(GameObject.Find(name).GetComponent<Animator>().GetBool("die"), name);
         }
-        Level.Contact(LanceHit, Hit("Box"));
+        Level.Contact(LanceHit, Scene.Hit("Box"));
         Assert.Null(GameObject.Find("Box"));
 
-        Level.Contact(PlayerHit, Hit("JumpStep"));
+        Level.Contact(PlayerHit, Scene.Hit("JumpStep"));
         Engine.Frame();
         Assert.False(GameObject.Find("pig2").GetComponent<Animator>().enabled);
         Assert.False(GameObject.Find("bird2").GetComponent<Animator>().enabled);
@@ -205,11 +203,11 @@ public class TutorialTests
         Engine.Frame();
         Assert.True(GameObject.Find("bird2").GetComponent<Animator>().enabled);
 
-        Level.Contact(PlayerHit, Hit("pig2"));
-        Level.Contact(PlayerHit, Hit("pig2"));
+        Level.Contact(PlayerHit, Scene.Hit("pig2"));
+        Level.Contact(PlayerHit, Scene.Hit("pig2"));
         Assert.Equal("one", GameObject.Find("heart1").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Null(GameObject.Find("EndScreen"));
-        Level.Contact(PlayerHit, Hit("bird2"));
+        Level.Contact(PlayerHit, Scene.Hit("bird2"));
         Assert.NotNull(GameObject.Find("EndScreen"));
         Assert.Empty(Engine.Errors);
     }

@@ -121,7 +121,8 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         internal static void Register(GameObject go) { go.inScene = true; scene.Add(go); }
-        internal static List<GameObject> SceneObjects() { return scene.Where(g => !g.destroyed).ToList(); }
+        /// <summary>A copy of the scene's objects (destroyed ones leave the list), safe to iterate while scripts change it.</summary>
+        internal static List<GameObject> SceneObjects() { return new List<GameObject>(scene); }
         internal static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
 
         // ---- host members ----
@@ -258,6 +259,11 @@ namespace UnityEngine
         static void Sleep(MonoBehaviour mb)
         {
             StopRoutines(mb, null);
+            Disable(mb);
+        }
+
+        static void Disable(MonoBehaviour mb)
+        {
             if (!mb.enableSent) return;
             mb.enableSent = false;
             Call(mb, "OnDisable", null, false);
@@ -265,8 +271,7 @@ namespace UnityEngine
 
         internal static void EnabledChanged(MonoBehaviour mb)
         {
-            if (mb.enabled) Wake(mb);
-            else if (mb.enableSent) { mb.enableSent = false; Call(mb, "OnDisable", null, false); }
+            if (mb.enabled) Wake(mb); else Disable(mb);
         }
 
         internal static void ActiveChanged(GameObject go, bool was)
