@@ -75,10 +75,9 @@ public class Box : MonoBehaviour {
 		{
 			AudioManager._PlaySound("BoxHit");
 			EffectManager._PlayParticleEffect("BoxHit", renderer.bounds.center, null);
-			// Deactivating runs OnDisable straight away, which sets die to false before the next
-			// line sets it to true.
-			gameObject.SetActive(false);
+			// Deactivating runs OnDisable straight away, which clears die for the next pass.
 			die = true;
+			gameObject.SetActive(false);
 			game.HitPause();
 		}
 		// This is a separate if, not an else, so one contact can reach both branches if its tag

@@ -78,9 +78,9 @@ public class DarkBox : MonoBehaviour {
 		{
 			AudioManager._PlaySound("BoxHit");
 			EffectManager._PlayParticleEffect(ParticleEffect, renderer.bounds.center, null);
-			// OnDisable runs here and clears die before the next line sets it again.
-			gameObject.SetActive(false);
+			// OnDisable runs here and clears die for the next pass.
 			die = true;
+			gameObject.SetActive(false);
 			game.HitPause();
 		}
 		// Separate if, so a contact already handled by the lance branch is still tested here.

@@ -225,8 +225,8 @@ public class Enemy : MonoBehaviour {
 				EffectManager._PlayParticleEffect("BoxHit", renderer.bounds.center, null);
 			}
 			//desactivate the platform so the player can go further
-			gameObject.SetActive(false);
 			die = true;
+			gameObject.SetActive(false);
 		}
 		// Null checks are needed because the optional components are absent on some kinds.
 		if (coll.isTrigger && coll.tag == "Player" && !die)

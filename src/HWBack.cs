@@ -14,15 +14,14 @@ public class HWBack : MonoBehaviour {
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            // When paused, the back key leaves to level selection, but the code below still runs
-            // as well.
+            // When paused, the back key leaves to level selection.
             if (game.IsPaused)
             {
                 Resources.UnloadUnusedAssets();
                 System.GC.Collect();
                 Application.LoadLevel("levelSelection");
             }
-            if (quit)
+            else if (quit)
             {
                 Application.Quit();
             }

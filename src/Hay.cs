@@ -71,9 +71,9 @@ public class Hay : MonoBehaviour {
 		{
 			AudioManager._PlaySound("HayHit");
 			EffectManager._PlayParticleEffect("HayHit", renderer.bounds.center, null);
-			// OnDisable runs here and clears die before the next line sets it again.
-			gameObject.SetActive(false);
+			// OnDisable runs here and clears die for the next pass.
 			die = true;
+			gameObject.SetActive(false);
 		}
 		if (!die)
 		{

@@ -26,6 +26,7 @@ public class LavaRock : MonoBehaviour {
 	
 	void OnDisable () {
 		transform.localPosition = StartPos;
+		polcollider.enabled = true;
 		die = false;
 	}
 	

@@ -29,19 +29,7 @@ public class PauseEscapeButton : MonoBehaviour {
 	
 	}
 
-
-
-    void Update()
-    {
-        if (Input.GetKeyDown(KeyCode.Escape))
-        {
-            // Back key and tapping the button do the same thing: end the countdown, unpause, then
-            // stop the game.
-            countdown.End();
-            game.UnPause();
-            game.StopGame(false);
-        }
-    }
+    // The back key is answered by Countdown's second Escape; tapping the button does the same.
     void OnMouseUpAsButton()
     {
         countdown.End();

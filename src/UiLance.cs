@@ -33,8 +33,10 @@ public class UiLance : MonoBehaviour {
 		// Below the raised position it goes up, otherwise back down to where it started.
 		if(transform.position.y < targetPos.y){
 			lanceMovingUp = true;
+			lanceMovingDown = false;
 		}else{
 			lanceMovingDown = true;
+			lanceMovingUp = false;
 		}
 	}
 	private void MoveLanceUp(){

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -26,6 +27,7 @@ public class EnemyTests
             foreach (var (name, type) in Obstacles) Foe(name, type);
             Foe("Pig2", typeof(Pig), 5);
             Foe("Rock2", typeof(Rock), 5);
+            Foe("Box", typeof(Enemy), 7).transform.parent = Level.Make("piece").transform;
             Foe("walker", typeof(MoveEnemy)).GetComponent<MoveEnemy>().move = new Vector2(-2, 0);
             Level.Make("eatCake", "Cake", null, 2, 2, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Cake)).GetComponent<CircleCollider2D>().isTrigger = true;
         });
@@ -128,11 +130,26 @@ public class EnemyTests
         Assert.Equal(0f, bird.rigidbody2D.gravityScale);
         Assert.True(bird.GetComponent<BoxCollider2D>().enabled);
 
-        GameObject box = GameObject.Find("Box");
-        Level.Contact(LevelTests.PlayerHit, box.GetComponent<BoxCollider2D>());
-        Assert.False(box.GetComponent<BoxCollider2D>().enabled);
-        box.SetActive(false);
-        Assert.True(box.GetComponent<BoxCollider2D>().enabled);
+        // A box or hay broken on one pass of its piece, or a rock that hit, hurts on the next.
+        Health health = LevelTests.Player.GetComponent<Health>();
+        foreach (GameObject obstacle in Obstacles.Select(o => GameObject.Find(o.name)).Append(GameObject.Find("piece").transform.FindChild("Box").gameObject))
+        {
+            Level.Contact(LevelTests.LanceHit, obstacle.GetComponent<BoxCollider2D>());
+            if (obstacle.activeSelf) Level.Contact(LevelTests.PlayerHit, obstacle.GetComponent<BoxCollider2D>());
+            health.CakeHit();
+            obstacle.SetActive(false);
+            obstacle.SetActive(true);
+            Assert.True(obstacle.GetComponent<BoxCollider2D>().enabled && obstacle.GetComponent<PolygonCollider2D>().enabled, obstacle.name);
+            Level.Contact(LevelTests.PlayerHit, obstacle.GetComponent<BoxCollider2D>());
+            Assert.Equal(1, LevelTests.Hearts);
+            health.CakeHit();
+        }
+
+        // Each copy of a ground piece has its own orcs.
+        GameObject[] copies = LevelTests.Game.GetComponent<GroundSpawner>().prefabsByDifficulty[0].connect7[0];
+        Level.Contact(LevelTests.LanceHit, copies[0].transform.FindChild("Orc").GetComponent<BoxCollider2D>());
+        Assert.True(copies[0].transform.FindChild("Orc").GetComponent<Animator>().GetBool("die"));
+        Assert.False(copies[1].transform.FindChild("Orc").GetComponent<Animator>().GetBool("die"));
 
         orc.SetActive(true);
         Level.Contact(LevelTests.PlayerHit, orc.GetComponent<BoxCollider2D>());

@@ -27,6 +27,7 @@ public class MenuTests
         {
             MainMenu();
             Scene.Tap(button);
+            Engine.Frame();
             Assert.Equal(scene, Application.loadedLevelName);
         }
 
@@ -34,6 +35,11 @@ public class MenuTests
         Scene.Tap("BtnSettings");
         Assert.True(Scene.Trigger("BtnSettingsLook", "Pressed"));
         Engine.Run(0.5f);
+        Assert.True(GameObject.Find("SettingsLance").transform.position.y > 0.4f);
+        Scene.Tap("BtnSettings");
+        Engine.Run(0.1f);
+        Scene.Tap("BtnSettings");
+        Engine.Run(1f);
         Assert.True(GameObject.Find("SettingsLance").transform.position.y > 0.4f);
         Scene.Tap("BtnSettings");
         Engine.Run(0.6f);
@@ -132,7 +138,10 @@ public class MenuTests
         Engine.Run(3f);
         Assert.Equal(2, Strip().selected);
         Assert.InRange(X("2"), -0.05f, 0.05f);
-        for (int i = 0; i < 2; i++)
+        Scene.Tap("Right");
+        Engine.Run(3f);
+        Assert.Equal(3, Strip().selected);
+        for (int i = 0; i < 3; i++)
         {
             Scene.Tap("Left");
             Engine.Run(3f);
@@ -150,13 +159,18 @@ public class MenuTests
         LevelSelection();
         Engine.Run(3f);
         Assert.Equal(0, Strip().selected);
-        loading.SetActive(true);
-        Engine.Frame();
         Scene.Tap("Play");
+        Assert.True(loading.activeSelf);
+        Engine.Frame();
         Assert.Equal("level", Application.loadedLevelName);
         Assert.Equal(0, StaticVariables.currentLevelIndex);
         Assert.True(loading);
         Assert.False(loading.activeSelf);
+
+        Host.Load("credits", () => Scene.Make<escapeButton>("escape").levelName = "UI");
+        Engine.PressKey(KeyCode.Escape);
+        Engine.Frame();
+        Assert.Equal("UI", Application.loadedLevelName);
         Assert.Empty(Engine.Errors);
     }
 
@@ -183,6 +197,11 @@ public class MenuTests
         Scene.Tap("No");
         Assert.False(Strip().unlocking);
         Assert.True(Scene.Trigger("popup", "POPDOWN"));
+        Scene.Tap("Select");
+        Scene.Tap("Back");
+        Assert.False(Strip().unlocking);
+        Engine.Frame();
+        Assert.Equal("levelSelection", Application.loadedLevelName);
 
         Scene.Tap("Left");
         Engine.Run(3f);
@@ -203,6 +222,9 @@ public class MenuTests
         PlayerSaveData saved = Scene.Saved();
         Assert.Equal(50, saved.coins);
         Assert.False(saved.levelList[2]._locked);
+        Scene.Tap("Back");
+        Engine.Frame();
+        Assert.Equal("UI", Application.loadedLevelName);
         Assert.Empty(Engine.Errors);
     }
 

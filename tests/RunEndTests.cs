@@ -48,9 +48,12 @@ public class RunEndTests
         LevelTests.Run();
         Game game = LevelTests.Game;
         GameObject ground = GameObject.Find("Ground");
+        Level.Touch(TouchPhase.Moved, 20);
+        Assert.Equal(10f, LevelTests.Player.rigidbody2D.velocity.y);
         Engine.PressKey(KeyCode.Escape);
         Engine.Frame();
         Assert.True(game.IsPaused);
+        Assert.Equal(Vector2.zero, LevelTests.Player.rigidbody2D.velocity);
         Assert.NotNull(GameObject.Find("pausefade"));
         Assert.False(LevelTests.Player.GetComponent<PlayerControl>().enabled);
         float x = ground.transform.position.x, distance = LevelTests.Distance;
@@ -67,15 +70,10 @@ public class RunEndTests
         Assert.Null(GameObject.Find("PauseButton"));
         Assert.True(LevelTests.Player.GetComponent<PlayerControl>().enabled);
         Assert.True(ground.transform.position.x < x);
+        Assert.Equal(Vector2.zero, LevelTests.Player.rigidbody2D.velocity);
 
-        GameObject.Find("GameManager").SendMessage("OnApplicationPause", true);
-        Assert.True(game.IsPaused);
-        Engine.PressKey(KeyCode.Escape);
-        Engine.Frame();
-        Scene.Tap("PauseButton");
-        Engine.Run(3.1f);
-        Assert.False(game.IsPaused);
-
+        Level.Contact(LevelTests.LanceHit, GameObject.Find("Orc").GetComponent<PolygonCollider2D>());
+        Level.Contact(LevelTests.PlayerHit, GameObject.Find("Coin(Clone)").GetComponent<CircleCollider2D>());
         Engine.PressKey(KeyCode.Escape);
         Engine.Frame();
         Assert.True(game.IsPaused);
@@ -83,13 +81,15 @@ public class RunEndTests
         Engine.PressKey(KeyCode.Escape);
         Engine.Frame();
         Assert.Equal("levelSelection", Application.loadedLevelName);
-        Assert.Equal(score, Scene.Saved().levelList[0].highScores[0]);
+        Assert.Equal(new[] { score, 0 }, Scene.Saved().levelList[0].highScores.Take(2));
+        Assert.Equal(10, Scene.Saved().coins);
 
         LevelTests.Run(false, () => Scene.Make<HWBack>("back").quit = true);
-        LevelTests.Game.Pause();
+        GameObject.Find("GameManager").SendMessage("OnApplicationPause", true);
+        Assert.True(LevelTests.Game.IsPaused);
         Engine.PressKey(KeyCode.Escape);
         Engine.Frame();
-        Assert.True(Engine.QuitRequested);
+        Assert.False(Engine.QuitRequested);
         Assert.Equal("levelSelection", Application.loadedLevelName);
 
         LevelTests.Run();
@@ -97,6 +97,7 @@ public class RunEndTests
         Engine.Frame();
         score = (int)LevelTests.Distance;
         Scene.Tap("EscapeButton");
+        Engine.Frame();
         Assert.Equal("levelSelection", Application.loadedLevelName);
         Assert.Equal(score, Scene.Saved().levelList[0].highScores[0]);
         Assert.Empty(Engine.Errors);
@@ -117,11 +118,13 @@ public class RunEndTests
         Level.Contact(LevelTests.PlayerHit, Scene.Hit("Orc"));
         Scene.Tap("Replay");
         Engine.Frame();
+        Engine.Frame();
         Assert.Equal("level", Application.loadedLevelName);
         Assert.NotNull(GameObject.Find("PlayerObject"));
         Assert.Equal(2, LevelTests.Hearts);
 
         Scene.Tap("Next");
+        Engine.Frame();
         Assert.Equal("levelSelection", Application.loadedLevelName);
 
         Application.LoadLevel("level");

@@ -10,9 +10,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -38,8 +37,6 @@ namespace UnityEngine
         public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
         public T[] GetComponentsInChildren<T>() where T : class { return owner.GetComponentsInChildren<T>(); }
         public Component[] GetComponentsInChildren(Type type) { return owner.GetComponentsInChildren(type); }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.BroadcastMessage(methodName, parameter, options); }
     }
 
     public class Behaviour : Component

@@ -9,15 +9,14 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum KeyCode { None, Escape, X }
+    public enum TouchPhase { Began, Moved, Ended }
+    public enum KeyCode { Escape, X }
 
     public struct Touch
     {
         public int fingerId { get; set; }
         public TouchPhase phase { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public Vector2 position { get; set; }
     }
 
     public class WaitForSeconds
@@ -77,7 +76,8 @@ namespace UnityEngine
         public static void LoadLevel(string name)
         {
             if (!levels.Contains(name)) levels.Add(name);
-            if (Engine.inFrame) Engine.pendingLevel = name; else Engine.Load(name);
+            // A script's load waits for the frame's end; one reached between frames (a tap) for the next frame's.
+            if (Engine.inFrame || Engine.scripts > 0) Engine.pendingLevel = name; else Engine.Load(name);
         }
 
         public static void LoadLevel(int index) { LoadLevel(levels[index]); }
@@ -112,6 +112,8 @@ namespace UnityEngine
         internal static double now;
         internal static int frame;
         internal static bool inFrame;
+        /// <summary>How many script calls are running: a level load asked for by a script waits.</summary>
+        internal static int scripts;
         internal static string pendingLevel;
         static int building;
         static readonly List<GameObject> scene = new List<GameObject>();
@@ -164,10 +166,10 @@ namespace UnityEngine
         }
 
         /// <summary>Frames until that much game time has passed.</summary>
-        public static void Run(float seconds, float deltaTime = 1 / 60f)
+        public static void Run(float seconds)
         {
             double end = now + seconds - 1e-6;
-            while (now < end) Frame(deltaTime);
+            while (now < end) Frame();
         }
 
         /// <summary>Makes a host-built object a prefab asset: out of the scene, its own active state kept.</summary>
@@ -370,6 +372,9 @@ namespace UnityEngine
                 foreach (object item in list) copy.Add(Remap(item, map));
                 return copy;
             }
+            // Engine state is the copy's own: an Animator's set triggers, a renderer's own material.
+            if (value is HashSet<string> set) return new HashSet<string>(set);
+            if (value is Material m) return new Material { color = m.color, mainTextureOffset = m.mainTextureOffset };
             return value;
         }
 
@@ -399,8 +404,10 @@ namespace UnityEngine
         {
             MethodInfo m = Method(target.GetType(), name);
             if (m == null) return false;
+            scripts++;
             try { Invoke(target, m, arg, hasArg); }
             catch (Exception e) { LogException(e); }
+            finally { scripts--; }
             return true;
         }
 

@@ -165,13 +165,11 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Abs(float f) { return Math.Abs(f); }
-        public static int Abs(int i) { return Math.Abs(i); }
     }
 
     public static class Random
     {
-        static System.Random random = new System.Random();
-        public static void InitState(int seed) { random = new System.Random(seed); }
+        static readonly System.Random random = new System.Random();
         /// <summary>min included, max excluded (min when they are equal).</summary>
         public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
         /// <summary>Both ends included.</summary>

@@ -19,7 +19,7 @@ namespace UnityEngine
         public bool enabled = true;
         Material ownMaterial;
 
-        public Material material { get { return ownMaterial ?? (ownMaterial = new Material()); } set { ownMaterial = value; } }
+        public Material material { get { return ownMaterial ?? (ownMaterial = new Material()); } }
 
         public Bounds bounds { get { return new Bounds(transform.position, Engine.Abs(transform.lossyScale)); } }
 
@@ -57,7 +57,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public float aspect { get { return Screen.width / (float)Screen.height; } }
 
@@ -155,13 +154,12 @@ namespace UnityEngine
         public float gravityScale = 1f;
         public float mass = 1f;
         public float angularVelocity;
-        bool sleeping;
 
         public void AddForce(Vector2 force) { velocity += force / mass * 0.02f; }
         public void AddTorque(float torque) { angularVelocity += torque / mass * 0.02f; }
-        public void Sleep() { sleeping = true; }
-        public void WakeUp() { sleeping = false; }
-        public bool IsSleeping() { return sleeping; }
+        /// <summary>A sleeping body keeps no velocity, and waking does not give it back.</summary>
+        public void Sleep() { velocity = Vector2.zero; angularVelocity = 0; }
+        public void WakeUp() { }
     }
 
     public class Collider2D : Behaviour

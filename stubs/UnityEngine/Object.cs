@@ -96,8 +96,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type required in new[] { r.m_Type0, r.m_Type1 })
-                    if (required != null && GetComponent(required) == null) AddComponent(required);
+                if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             components.Add(c);
@@ -125,21 +124,17 @@ namespace UnityEngine
                 Engine.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        public void BroadcastMessage(string methodName, SendMessageOptions options)
         {
-            if (activeInHierarchy && !Broadcast(methodName, parameter) && options == SendMessageOptions.RequireReceiver)
+            if (activeInHierarchy && !Broadcast(methodName) && options == SendMessageOptions.RequireReceiver)
                 Engine.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
 
-        bool Broadcast(string methodName, object parameter)
+        bool Broadcast(string methodName)
         {
-            bool received = Deliver(methodName, parameter);
+            bool received = Deliver(methodName, null);
             foreach (Transform child in transform.Children())
-                if (child.gameObject.activeSelf) received |= child.gameObject.Broadcast(methodName, parameter);
+                if (child.gameObject.activeSelf) received |= child.gameObject.Broadcast(methodName);
             return received;
         }
 
