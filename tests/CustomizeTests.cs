@@ -84,6 +84,9 @@ public class CustomizeTests
         PlayerSave.UnLockHorse(true, 1);
         PlayerSave.UnLockHorse(true, 2);
         PlayerSave.SetHorse(2);
+        PlayerSave.UnLockLance(true, 1);
+        PlayerSave.UnLockHelmet(true, 3);
+        PlayerSave.SetHelmet(3);
         PlayerSave.AddCoins(150);
         Customize();
         Assert.Equal(2, Strip("HorseIcon").selected);
@@ -110,14 +113,16 @@ public class CustomizeTests
         Assert.False(Shown("HorseIconUnlock"));
 
         Scene.Tap("HorseIconLeft");
-        Scene.Tap("LanceIconLeft");
+        Scene.Tap("LanceIconRight");
         Engine.Run(2f);
         Assert.Equal(0, Strip("HorseIcon").selected);
-        Assert.Equal(0, Strip("LanceIcon").selected);
+        Assert.Equal(1, PlayerSave.GetCurrentLance());
 
         Host.Load("level", Level.Build);
         Engine.Frame();
+        Assert.Equal("RuntimeAnimatorController3", GameObject.Find("dude").GetComponent<Animator>().runtimeAnimatorController.name);
         Assert.Equal("RuntimeAnimatorController0", GameObject.Find("horse").GetComponent<Animator>().runtimeAnimatorController.name);
+        Assert.Equal("Sprite1", GameObject.Find("Lance1").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Empty(Engine.Errors);
     }
 
@@ -206,6 +211,7 @@ public class CustomizeTests
         Assert.False(Shown("300HorseIcon"));
         Assert.False(Shown("300LanceIcon"));
         Assert.False(Shown("HorseIconUnlock"));
+        Assert.Empty(Engine.Errors);
     }
 
     /// <summary>Five slots at x -6 to 6 showing levels or items 0 to 3; the first has a lock child.</summary>

@@ -28,8 +28,9 @@ public class SaveTests
         int missions = GiftizBinding.missionsCompleted;
         PlayerSave.AddHighscore(1, 149);
         Assert.Equal(missions, GiftizBinding.missionsCompleted);
-        PlayerSave.AddHighscore(1, 300);
+        PlayerSave.AddHighscore(1, 150);
         Assert.Equal(missions + 1, GiftizBinding.missionsCompleted);
+        PlayerSave.AddHighscore(1, 300);
         Assert.True(PlayerSave.GetUnlockedHelmet(5));
         Assert.Equal(300, PlayerSave.GetHighscore(1, 0));
 
@@ -40,10 +41,19 @@ public class SaveTests
         PlayerSave.SetTutorialPlayed(true);
         PlayerSave.Save();
 
+        // A later launch finds the file as it is on disk: another coin count, and a level-3 best
+        // that earns horse 5, which is still locked.
+        PlayerSaveData onDisk = Scene.Saved();
+        Assert.Equal(70, onDisk.coins);
+        onDisk.coins = 555;
+        onDisk.levelList[3].highScores[0] = 300;
+        PlayerSave.PlayerPrefsSerializer.Save(file, onDisk);
         Engine.Reset();
         Application.persistentDataPath = dir;
         Host.Load("menu", () => Scene.Make<PlayerSave>("PlayerSave").tag = "PlayerSave");
-        Assert.Equal(70, PlayerSave.GetCoinAmount());
+        Assert.Equal(555, PlayerSave.GetCoinAmount());
+        Assert.True(PlayerSave.GetUnlockedHorse(5));
+        Assert.True(Scene.Saved().unlockedHorses[5]);
         Assert.False(PlayerSave.GetLevelLock(2));
         Assert.Equal(3, PlayerSave.GetCurrentHorse());
         Assert.Equal(2, StaticVariables.currentLevelIndex);
