@@ -132,8 +132,7 @@ public class Enemy : MonoBehaviour {
 			simpletranslate.enabled = true;
 			rigidbody2D.gravityScale = 1;
 			rigidbody2D.velocity = Vector2.zero;
-			// appeared is reset only for pigs, so a reused bird never plays its appearance sound
-			// again.
+			// appeared is reset so a reused pig or bird plays its appearance sound again.
 			appeared = false;
 		}
 		if(bird)
@@ -141,6 +140,7 @@ public class Enemy : MonoBehaviour {
 			anim.SetTrigger ("fly");
 			rigidbody2D.gravityScale = 0;
 			rigidbody2D.velocity = Vector2.zero;
+			appeared = false;
 		}
 		die = false;
 	}

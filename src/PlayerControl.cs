@@ -63,8 +63,8 @@ public class PlayerControl : MonoBehaviour {
 		speed = 5.0f;	
 		StartCoroutine(groundCheck());		
 		// The swipe threshold shrinks as the screen gets taller, using integer division. For
-		// example, 480 px gives 3, 960 px gives 2, and 1920 px gives 0.
-		TouchPrecision = 4 - Screen.height / 480;
+		// example, 480 px gives 3, 960 px gives 2, and 1440 px or more gives 1.
+		TouchPrecision = Mathf.Max(1, 4 - Screen.height / 480);
         TouchMode = true;
 		
 		InvokeRepeating("SmokeCheck", 1f ,0.2f);
@@ -158,8 +158,8 @@ public class PlayerControl : MonoBehaviour {
     void drop()
     {
         hit = Physics2D.Raycast(ray.position, Vector2.up * -1);
-        // Drops only when the ground below is close and the player is not rising fast.
-        if(hit.fraction <= 3f)
+        // Drops only when there is ground below, it is close and the player is not rising fast.
+        if(hit.collider != null && hit.fraction <= 3f)
         {
             if(rigidbody2D.velocity.y <= 5f)
             {
@@ -182,7 +182,7 @@ public class PlayerControl : MonoBehaviour {
         if(Input.GetKeyDown(KeyCode.X) || SwipeDown())
         {
             hit = Physics2D.Raycast(ray.position, Vector2.up * -1);
-			if(hit.fraction <= 3f)
+			if(hit.collider != null && hit.fraction <= 3f)
 			{
 				if(rigidbody2D.velocity.y <= 5f)
 				{
@@ -311,7 +311,7 @@ public class PlayerControl : MonoBehaviour {
                 if(rigidbody2D.velocity.y == 0f)
                 {
                     hit = Physics2D.Raycast(ray.position, Vector2.up * -1);
-                    if(hit.fraction <= 0f)
+                    if(hit.collider != null && hit.fraction <= 0f)
                     {
                         if(hit.collider.tag == "Ground" || hit.collider.tag == "SolidGround" || hit.collider.gameObject.name == "Box" ||
 						   hit.collider.gameObject.name == "DarkBox")

@@ -363,12 +363,11 @@ public class PlayerSave : MonoBehaviour
         public static void Save(string path, object serializableObject)
         {
             // open file or create one....
-            FileStream writer = new FileStream(path, FileMode.Create);
-            // will serialize data to XML file
-            xml.Serialize(writer, serializableObject);
-
-            writer.Close();
-            writer.Dispose();
+            using (FileStream writer = new FileStream(path, FileMode.Create))
+            {
+                // will serialize data to XML file
+                xml.Serialize(writer, serializableObject);
+            }
         }
 
         /// <summary>
@@ -377,16 +376,14 @@ public class PlayerSave : MonoBehaviour
         public static PlayerSaveData Load(string path)
         {
             //load file
-            FileStream reader = new FileStream(path, FileMode.Open);
+            using (FileStream reader = new FileStream(path, FileMode.Open))
+            {
+                //deserialize
+                PlayerSaveData file = (PlayerSaveData)xml.Deserialize(reader);
 
-            //deserialize
-            PlayerSaveData file = (PlayerSaveData)xml.Deserialize(reader);
-
-            reader.Close();
-            reader.Dispose();
-
-            //return 
-            return file;
+                //return 
+                return file;
+            }
         }
     }
 }

@@ -68,7 +68,7 @@ public class Score : MonoBehaviour {
 
         AddNumber();
 		string scoreString = score.ToString();
-		for (int i = 0; i < numbers.Count; i++) {
+		for (int i = 0; i < scoreString.Length; i++) {
 
 			Sprite sprite;
 			

@@ -38,9 +38,9 @@ public class Story : MonoBehaviour {
     /// auto-advance timer forward a full interval.
     /// </summary>
     public void SwitchState() {
-        if (state != Ruudut.Count) {
+        if (state < Ruudut.Count) {
             Ruudut[state].SetActive(true);
-        } else {
+        } else if (state == Ruudut.Count) {
             loadingScreen.SetActive(true);
             // The one-second delay lets the loading screen render before the blocking scene load.
             Invoke("load", 1f);

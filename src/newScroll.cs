@@ -101,8 +101,9 @@ public class newScroll : MonoBehaviour
 
     void Start ()
     {
-        // Integer division: heights below 480 give 4, 480 to 959 give 3, 960 to 1439 give 2.
-        THRESHOLD = 4 - Screen.height/480;
+        // Integer division: heights below 480 give 4, 480 to 959 give 3, 960 to 1439 give 2, taller
+        // ones 1.
+        THRESHOLD = Mathf.Max(1, 4 - Screen.height/480);
         tapSelect = false;
         StaticVariables.princessShown = false;
 
@@ -158,8 +159,8 @@ public class newScroll : MonoBehaviour
         {
             transform.position = new Vector3(transform.position.x - 0.01f, transform.position.y, transform.position.z);
         }
-        // Level 0 keeps the highscore button greyed out and disabled.
-        if(GetClosestToPoint().name == "0")
+        // Level 0 or a locked level keeps the highscore button greyed out and disabled.
+        if(GetClosestToPoint().name == "0" || PlayerSave.GetLevelLock(selected))
         {
             highScore.GetComponent<SpriteRenderer>().color = new Color(0.5f,0.5f,0.5f,1.0f);
             highScore.GetComponent<CircleCollider2D>().enabled = false;

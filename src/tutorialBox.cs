@@ -64,17 +64,16 @@ public class tutorialBox : MonoBehaviour {
     
     void OnTriggerEnter2D(Collider2D coll)
     {
-        // Setting the object inactive fires OnDisable, which clears die before it is set to true
-        // again here.
+        // Setting the object inactive fires OnDisable, which clears die for the next pass.
         if(coll.tag == "Lance")
         {
 			AudioManager._PlaySound("BoxHit");
 			EffectManager._PlayParticleEffect("BoxHit", this.renderer.bounds.center, null);
-            this.gameObject.SetActive(false);
             die = true;
+            this.gameObject.SetActive(false);
         }
-        // Not an else: this still runs after a lance hit, but die is now true, so the player is
-        // not hurt.
+        // Not an else: this still runs after a lance hit, but the contact is the lance, so the
+        // player is not hurt.
         if(!die && coll.isTrigger && coll.tag == "Player")
         {
             boxcollider.enabled = false;

@@ -324,8 +324,8 @@ public class tutorialinput : MonoBehaviour {
                     {
                         hit = Physics2D.Raycast(ray.position, Vector2.up * -1);
                         // Only a hit from inside a collider, fraction zero, counts as standing on
-                        // it.
-                        if (hit.fraction <= 0)
+                        // it; a ray that hits nothing has no collider.
+                        if (hit.collider != null && hit.fraction <= 0)
                         {
                             if (hit.collider.tag == "Ground" || hit.collider.tag == "SolidGround" || hit.collider.gameObject.name == "Box" || hit.collider.gameObject.name == "DarkBox")
                             {

@@ -14,6 +14,7 @@ static class Host
     {
         Engine.Reset();
         StaticVariables.princessShown = false;
+        Screen.height = 480;
         string dir = Path.Combine(Path.GetTempPath(), "runner-tests", Guid.NewGuid().ToString("N"));
         Application.persistentDataPath = dir;
         return dir;

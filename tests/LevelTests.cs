@@ -126,6 +126,35 @@ public class LevelTests
         Assert.Equal(10f, body.velocity.y);
     }
 
+    [Fact]
+    public void NothingBelowNeitherDropsNorStopsTheLandingCheck()
+    {
+        Run();
+        Transform rider = Player.transform.parent;
+        Level.Touch(TouchPhase.Moved, 20);
+        Level.Touch(TouchPhase.Ended);
+        rider.position = new Vector3(1000, -0.5f, 0);
+        Player.rigidbody2D.velocity = Vector2.zero;
+        Engine.Run(0.6f);
+        Level.Touch(TouchPhase.Moved, -20);
+        Level.Touch(TouchPhase.Ended);
+        Assert.False(Ignored);
+        Assert.Empty(Engine.Errors);
+        rider.position = new Vector3(-4, -0.5f, 0);
+        Land();
+        Assert.True(Player.GetComponent<PlayerControl>().grounded);
+    }
+
+    [Fact]
+    public void ATapThatBarelyMovesOnATallScreenThrusts()
+    {
+        Run(false, () => Screen.height = 2880);
+        Level.Touch(TouchPhase.Moved, 0.5f);
+        Level.Touch(TouchPhase.Ended);
+        Assert.Equal(0f, Player.rigidbody2D.velocity.y);
+        Assert.True(Game.Dashing);
+    }
+
     /// <summary>A ground piece with its left (canConnect) and right (ends) edges, T, M and B for top, mid and bottom.</summary>
     static GameObject Piece(string name, string left, string right)
     {
@@ -205,6 +234,9 @@ public class LevelSceneryTests
         GameObject.Find("score").GetComponent<Score>().AddScore(298);
         Engine.Frame();
         Assert.Equal("digit3", GameObject.Find("digit(Clone)").GetComponent<SpriteRenderer>().sprite.name);
+        GameObject.Find("score").GetComponent<Score>().AddScore(-300);
+        Engine.Frame();
+        Assert.Equal("digit5", GameObject.Find("digit(Clone)").GetComponent<SpriteRenderer>().sprite.name);
 
         Engine.Run(3.5f);
         GameObject thrown = GameObject.Find("Cake(Clone)");

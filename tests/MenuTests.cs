@@ -118,6 +118,7 @@ public class MenuTests
         PlayerSave.LockLevel(2, false);
         PlayerSave.SetLastLevel(2);
         StaticVariables.level = -1;
+        Screen.height = 2880;
         LevelSelection();
         Engine.Run(3f);
         Assert.Equal(2, Strip().selected);
@@ -126,6 +127,9 @@ public class MenuTests
         Assert.True(GameObject.Find("Highscores").GetComponent<CircleCollider2D>().enabled);
         Assert.False(GameObject.Find("2").transform.GetChild(0).gameObject.activeSelf);
         Assert.True(GameObject.Find("3").transform.GetChild(0).gameObject.activeSelf);
+        Engine.Touches(new Touch { fingerId = 0, phase = TouchPhase.Moved, deltaPosition = new Vector2(-1, 0) });
+        Engine.Run(3f);
+        Assert.Equal(2, Strip().selected);
 
         Engine.Touches(new Touch { fingerId = 0, phase = TouchPhase.Moved, deltaPosition = new Vector2(-20, 0) });
         Engine.Run(3f);

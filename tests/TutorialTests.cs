@@ -127,6 +127,11 @@ public class TutorialTests
         Assert.Null(GameObject.Find("JumpStepIcon2"));
         Engine.Run(1.1f);
         Assert.Null(GameObject.Find("JumpStepIcon"));
+        Player.transform.parent.position = new Vector3(1000, -0.5f, 0);
+        Player.rigidbody2D.velocity = Vector2.zero;
+        Engine.Run(0.6f);
+        Assert.False(Input.grounded);
+        Player.transform.parent.position = new Vector3(-4, -0.5f, 0);
         Player.rigidbody2D.velocity = Vector2.zero;
         Engine.Run(0.6f);
         Assert.True(Input.grounded);

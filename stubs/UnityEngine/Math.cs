@@ -165,6 +165,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Abs(float f) { return Math.Abs(f); }
+        public static int Max(int a, int b) { return Math.Max(a, b); }
     }
 
     public static class Random
