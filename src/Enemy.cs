@@ -132,16 +132,15 @@ public class Enemy : MonoBehaviour {
 			simpletranslate.enabled = true;
 			rigidbody2D.gravityScale = 1;
 			rigidbody2D.velocity = Vector2.zero;
-			// appeared is reset so a reused pig or bird plays its appearance sound again.
-			appeared = false;
 		}
 		if(bird)
 		{
 			anim.SetTrigger ("fly");
 			rigidbody2D.gravityScale = 0;
 			rigidbody2D.velocity = Vector2.zero;
-			appeared = false;
 		}
+		// appeared is reset so a reused pig or bird plays its appearance sound again.
+		appeared = false;
 		die = false;
 	}
 	
