@@ -11,10 +11,10 @@ public class RANDOM : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{	
-		RANDOMMM ();
+		ChangeSong ();
 	}
 
-	void RANDOMMM()
+	void ChangeSong()
 	{
 		StartCoroutine(FadeIn());
 	}
@@ -25,7 +25,6 @@ public class RANDOM : MonoBehaviour {
 	/// </summary>
 	IEnumerator FadeIn()
 	{
-			var tempSpeed = AudioManager._MusicVolume;
 			var origVolum = 0.25f;
 	    	// Fade out Audio.
 	    	if (fade)
@@ -42,7 +41,7 @@ public class RANDOM : MonoBehaviour {
     	if (AudioManager._GetMusicPlaying() != SONG)
     	{
     		// Volume is capped at 0.25 when the song changes, including when fading is off.
-    		if (AudioManager._MusicVolume > 0.25f) { AudioManager._MusicVolume = 0.25f; }
+    		if (AudioManager._MusicVolume > origVolum) { AudioManager._MusicVolume = origVolum; }
     		AudioManager._PlayMusic(SONG);
     	}
 
