@@ -152,9 +152,6 @@ public class Game : MonoBehaviour
 
     IEnumerator princessStart(float wait)
     {
-        if (!StaticVariables.princessShown)
-        {
-        }
         yield return new WaitForSeconds(wait / 1.2f);
         AudioManager._PlaySound("orclaugh");
         yield return new WaitForSeconds(wait / 2.8f);
@@ -276,11 +273,11 @@ public class Game : MonoBehaviour
         {
             if (i % 2 == 0)
             {
-                Camera.main.transform.transform.Translate(Vector3.left * 0.3f);
+                Camera.main.transform.Translate(Vector3.left * 0.3f);
             }
             else
             {
-                Camera.main.transform.transform.Translate(Vector3.right * 0.3f);
+                Camera.main.transform.Translate(Vector3.right * 0.3f);
             }
             yield return new WaitForSeconds(0.08f);
 
@@ -292,12 +289,12 @@ public class Game : MonoBehaviour
     /// </summary>
     IEnumerator Wait(float wait = 0)
     {
-        int hmm = 0;
-        while (hmm < countdownSprites.Length)
+        int index = 0;
+        while (index < countdownSprites.Length)
         {
-            countdownText.sprite = countdownSprites[hmm];
+            countdownText.sprite = countdownSprites[index];
             yield return new WaitForSeconds(wait / 3);
-            hmm++;
+            index++;
         }
 
         countdownText.sprite = null;
