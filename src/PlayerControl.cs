@@ -34,7 +34,7 @@ public class PlayerControl : MonoBehaviour {
 	private float timer;
 	private float jumpInterval;
 	private float TouchPrecision;
-	private bool KILL;
+	private bool animationPaused;
 
 	void Awake()
 	{
@@ -78,12 +78,12 @@ public class PlayerControl : MonoBehaviour {
 		}
 		
 		rigidbody2D.Sleep();		
-		KILL = true;
+		animationPaused = true;
 	}
 	
 	public void PlayAnimation()
 	{
-		KILL = false;
+		animationPaused = false;
 		
 		foreach(Animator k in animators)
 		{
@@ -100,7 +100,7 @@ public class PlayerControl : MonoBehaviour {
 	
 		GroundCheck();
 	
-        if(!game.IsPaused && !KILL)
+        if(!game.IsPaused && !animationPaused)
         {
 			Swipe();
 		}
@@ -336,7 +336,7 @@ public class PlayerControl : MonoBehaviour {
 
 	private void SmokeCheck()
 	{
-        if(grounded && !game.IsPaused && !KILL)
+        if(grounded && !game.IsPaused && !animationPaused)
         {
             EffectManager._PlayParticleEffect("smoke", smoke.transform.position, null);
         }
