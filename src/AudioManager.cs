@@ -10,7 +10,7 @@ public class AudioManager : MonoBehaviour
 {
     private static GameObject objectSelf;
     private static Dictionary<string, AudioClip> MusicClips;
-    private static Dictionary<string, AudioSource> audioClips;
+    private static Dictionary<string, AudioSource> soundSources;
 
     public static AudioSource player;
 
@@ -51,7 +51,7 @@ public class AudioManager : MonoBehaviour
         player.playOnAwake = false;
 
         MusicClips = new Dictionary<string, AudioClip>();
-        audioClips = new Dictionary<string, AudioSource>();
+        soundSources = new Dictionary<string, AudioSource>();
 
         // Each sound gets its own child AudioSource so several sounds can overlap; music shares
         // the single player.
@@ -108,7 +108,7 @@ public class AudioManager : MonoBehaviour
     {
         AudioSource source;
         // The indexer throws on an unknown name, so only registered names may be passed.
-        if ((source = audioClips[name]))
+        if ((source = soundSources[name]))
         {
             source.Stop();
             // A per-call volume of 0.5 with master 0.8 and sound 1 gives 0.4.
@@ -131,7 +131,7 @@ public class AudioManager : MonoBehaviour
         source.playOnAwake = false;
         source.clip = clip;
 
-        audioClips.Add(name, source);
+        soundSources.Add(name, source);
     }
 
     public static void _AddMusic(string name, AudioClip clip)
@@ -144,12 +144,12 @@ public class AudioManager : MonoBehaviour
         player.Stop();
 
         // Destroys the child sources too, so sounds must be re-added before playing again.
-        foreach (KeyValuePair<string, AudioSource> pair in audioClips)
+        foreach (KeyValuePair<string, AudioSource> pair in soundSources)
         {
             Destroy(pair.Value.gameObject);
         }
 
-        audioClips.Clear();
+        soundSources.Clear();
         MusicClips.Clear();
 
         ClipList list = objectSelf.GetComponent<ClipList>();
@@ -168,7 +168,7 @@ public class AudioManager : MonoBehaviour
         {
             if (soundVolume != value)
             {
-                foreach (KeyValuePair<string, AudioSource> pair in audioClips)
+                foreach (KeyValuePair<string, AudioSource> pair in soundSources)
                 {
                     // Sound volume is always scaled by master volume, e.g. 0.5 with master 0.8
                     // gives 0.4.
@@ -189,7 +189,7 @@ public class AudioManager : MonoBehaviour
         {
             if (masterVolume != value)
             {
-                foreach (KeyValuePair<string, AudioSource> pair in audioClips)
+                foreach (KeyValuePair<string, AudioSource> pair in soundSources)
                 {
                     // Sources and the music player are rescaled by their own category volume.
                     pair.Value.volume = value * soundVolume;
@@ -250,7 +250,7 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public static void _Pause()
     {
-        foreach (KeyValuePair<string, AudioSource> item in audioClips)
+        foreach (KeyValuePair<string, AudioSource> item in soundSources)
         {
             if (item.Value.isPlaying)
             {
@@ -280,7 +280,7 @@ public class AudioManager : MonoBehaviour
     {
         if (sound)
         {
-            foreach (KeyValuePair<string, AudioSource> pair in audioClips)
+            foreach (KeyValuePair<string, AudioSource> pair in soundSources)
             {
                 if (pair.Value.isPlaying)
                 {
