@@ -296,13 +296,13 @@ public class newCustomize : MonoBehaviour {
 
     float GetXDistanceToPoint(GameObject obj)
     {
-        float D = Mathf.Abs(obj.transform.position.x - selectionPoint.x);
+        float distance = Mathf.Abs(obj.transform.position.x - selectionPoint.x);
 
         // Negative when the object is right of the point, so the strip moves left to bring it
         // back.
         if (obj.transform.position.x > selectionPoint.x)
-            return D = D * -1;
-        return D;
+            return distance = distance * -1;
+        return distance;
     }
 
     /// <summary>
@@ -433,31 +433,31 @@ public class newCustomize : MonoBehaviour {
 
     Vector3 GetNewSize(GameObject go)
     {
-        float X = Mathf.Abs(GetXDistanceToPoint(go));
+        float distance = Mathf.Abs(GetXDistanceToPoint(go));
 
-        Vector3 NS = Vector3.zero;
+        Vector3 newSize = Vector3.zero;
         // Distance is always below 100 in practice, so scale shrinks linearly: 0 gives biggerSize,
         // 1 gives 0.65 times it. Past about 2.86 the scale is negative and is clamped to zero.
-        if (X < 100)
+        if (distance < 100)
         {
-            NS = biggerSize * (1 - ((X )* 0.35f));
+            newSize = biggerSize * (1 - (distance * 0.35f));
         }
         else
         {
-            if (NS != Vector3.zero && NS.x < defaultSize.x)
+            if (newSize != Vector3.zero && newSize.x < defaultSize.x)
                 return defaultSize;
 
-            if (NS != Vector3.zero && NS.x > biggerSize.x)
+            if (newSize != Vector3.zero && newSize.x > biggerSize.x)
                 return biggerSize;
         }
 
-        if (NS == Vector3.zero)
+        if (newSize == Vector3.zero)
             return defaultSize;
 
-        if (NS.x < 0)
-            NS = Vector3.zero;
+        if (newSize.x < 0)
+            newSize = Vector3.zero;
 
-        return NS;
+        return newSize;
     }
 
     void updateSizes()
