@@ -4,8 +4,8 @@ using UnityEngine;
 /// Eases an object toward a target position and scale at fixed speeds.
 /// </summary>
 public class ItemSelection : MonoBehaviour {
-    private float Speed;
-    private float speed;
+    private float moveSpeed;
+    private float scaleSpeed;
     private Vector3 targetPos = Vector3.zero;
     private Vector3 targetScale = Vector3.zero;
 
@@ -22,10 +22,10 @@ public class ItemSelection : MonoBehaviour {
     
     private void Update() {
         if (transform.position != targetPos) {
-            transform.position = Vector3.MoveTowards(transform.position, targetPos, Speed * Time.deltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, targetPos, moveSpeed * Time.deltaTime);
         }
         if (transform.localScale != targetScale) {
-            transform.localScale = Vector3.MoveTowards(transform.localScale, targetScale, speed * Time.deltaTime);
+            transform.localScale = Vector3.MoveTowards(transform.localScale, targetScale, scaleSpeed * Time.deltaTime);
         }
     }
     
@@ -35,18 +35,18 @@ public class ItemSelection : MonoBehaviour {
 
         // Shrinking to zero scale runs faster than normal resizing.
         if (scale.x == 0) {
-            speed = 5f;
+            scaleSpeed = 5f;
         } else {
-            speed = 1.6f;
+            scaleSpeed = 1.6f;
         }
         
         // Growing from zero scale moves slower and scales faster, so items appear as they slide
         // in.
         if (transform.localScale.x == 0) {
-            Speed = 2.5f;
-            speed = 3.2f;
+            moveSpeed = 2.5f;
+            scaleSpeed = 3.2f;
         } else {
-            Speed = 5f;
+            moveSpeed = 5f;
         }
     }
 }
