@@ -10,8 +10,8 @@ public class SelectionInput : MonoBehaviour
 	public int levelAmount = 10;
 	public bool unlocking;
 	
-	public System.Collections.Generic.List<GameObject> Screens = new List<GameObject>();
-	public System.Collections.Generic.List<NewLevelInfo> Levels = new List<NewLevelInfo>();
+	public List<GameObject> Screens = new List<GameObject>();
+	public List<NewLevelInfo> Levels = new List<NewLevelInfo>();
 	
 	public int selected;
 	
@@ -110,7 +110,7 @@ public class SelectionInput : MonoBehaviour
 			Screens[i + 2].transform.GetChild(0).gameObject.SetActive(PlayerSave.GetLevelLock(i));
 		}
 		
-		costTxt.text = "- " + Levels[selected].GetComponent<NewLevelInfo>().Cost.ToString();			
+		costTxt.text = "- " + Levels[selected].Cost.ToString();			
 	}
 	
 	void Update()
@@ -279,7 +279,7 @@ public class SelectionInput : MonoBehaviour
 			highscoreButton.SetActive(true);
 		}
 		
-		costTxt.text = "- " + Levels[selected].GetComponent<NewLevelInfo>().Cost.ToString();	
+		costTxt.text = "- " + Levels[selected].Cost.ToString();	
 	}
 	
 	/// <summary>
@@ -337,7 +337,7 @@ public class SelectionInput : MonoBehaviour
         StaticVariables.level = selected;
 		
 		costTxt.color = txtRed;
-		costTxt.text = "- " + Levels[selected].GetComponent<NewLevelInfo>().Cost.ToString();
+		costTxt.text = "- " + Levels[selected].Cost.ToString();
 	}
 	
 	/// <summary>
@@ -371,7 +371,7 @@ public class SelectionInput : MonoBehaviour
 
 			Resources.UnloadUnusedAssets();
 			System.GC.Collect();
-			Application.LoadLevel(Levels[selected].GetComponent<NewLevelInfo>().LevelName);
+			Application.LoadLevel(Levels[selected].LevelName);
 		}
 	}
 }
