@@ -10,7 +10,7 @@ public class GroundSpawner : MonoBehaviour
 {
 	private List<GameObject[]> groundArrayList;
 	public GameObject lastSpawnedGround;
-	private Vector3 tmp;
+	private Vector3 spawnOffset;
 
 	//Groundpieces
 	public GameObject[] groundPrefabsEasy;
@@ -45,7 +45,7 @@ public class GroundSpawner : MonoBehaviour
 		prefabs.Add(groundPrefabsHard);
 		ArrangeGroundConnectionArrays(prefabs);
 		// Horizontal step between consecutive pieces; every piece is taken to be 18.8 units wide.
-		tmp = new Vector3(18.8f, 0.0f, 0.0f);
+		spawnOffset = new Vector3(18.8f, 0.0f, 0.0f);
 	}
 
 	void Update()
@@ -186,9 +186,9 @@ public class GroundSpawner : MonoBehaviour
 			if (!block[i].activeSelf)
 			{
 				//Enable set, set last spawned to this latest spawned one.
-				block[i].gameObject.SetActive(true);
+				block[i].SetActive(true);
 				// Positioned after activation; orcs inside reset on disable, not here.
-				block[i].transform.position = lastSpawnedGround.transform.position + tmp;
+				block[i].transform.position = lastSpawnedGround.transform.position + spawnOffset;
 				EnableChildren(block[i]);
 				lastSpawnedGround = block[i];
 				spawned += 1;
