@@ -129,7 +129,7 @@ public class EffectManager : MonoBehaviour {
         }
         return false;
     }
-    void SetParticleSystemTimeToZero(List<ParticleSystem> PSS)
+    void StopParticleSystems(List<ParticleSystem> PSS)
     {
         foreach (ParticleSystem PS in PSS)
         {
